@@ -169,7 +169,7 @@ namespace BitCheck
                 string appVersion = Assembly.GetExecutingAssembly().GetName().Version?.ToString() ?? "unknown";
                 formData.Add(new StringContent(appVersion), "app_version");
 
-                var response = await _httpClient.PostAsync("https://reports.example/bitcheck/api.php", formData);
+                var response = await _httpClient.PostAsync(AppConfig.ServerUrl("https://reports.example/bitcheck/api.php"), formData);
                 string resultText = await response.Content.ReadAsStringAsync();
 
                 // A 2xx status alone is not enough. The body must also contain one of these exact

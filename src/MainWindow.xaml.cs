@@ -67,7 +67,7 @@ namespace BitCheck
         private bool _fitHooked = false;
         private bool _fitPending = false;
 
-        private enum HeroAction { ShowDashboard, ScanAgain, Protect, SaveKey, Backup, ViewKey, Defend, SetupPin, SetupRecovery, Upgrade, Troubleshoot }
+        private enum HeroAction { ShowDashboard, ScanAgain, Protect, SaveKey, Backup, ViewKey, Defend, SetupPin, SetupRecovery, Upgrade, Troubleshoot, None, SaveKeys, CreateKey, Retry, LearnMore, Restart, Elevate, EnableEncryption }
         private HeroAction _heroAction;
         private DriveCard? _heroFocus;
         private bool _serverAlertShown;

@@ -15,7 +15,7 @@ public class EmailBackupService
     /// that into an "Error: ..." result.
     /// </summary>
     private static readonly HttpClient _httpClient = new() { Timeout = TimeSpan.FromSeconds(30) };
-    private static string API_URL => "https://backup-api.example/bitcheck/api.php";
+    private static string API_URL => AppConfig.ServerUrl("https://backup-api.example/bitcheck/api.php");
 
     public async Task<(bool success, string? error)> SendBackupEmailAsync(
         string email,

@@ -14,7 +14,7 @@ namespace BitCheck.Services
 {
     public class LicenseService : ILicenseService
     {
-        private static string API_URL => "https://license.example/bitcheck/api.php";
+        private static string API_URL => AppConfig.ServerUrl("https://license.example/bitcheck/api.php");
         
         // Singleton HttpClient - zapobiega socket exhaustion i wyciekom pamięci przy wielokrotnych sprawdzeniach licencji.
         private static readonly HttpClient _httpClient;
@@ -172,7 +172,7 @@ namespace BitCheck.Services
         public async Task<(bool success, string checkoutUrl, string diagnostics)> GetCheckoutUrlAsync(string machineHash, string email, string product = "bitcheck_pro")
         {
             string? responseJson = null;
-            var endpoint = "https://license.example/payments/index.php?action=checkout";
+            var endpoint = AppConfig.ServerUrl("https://license.example/payments/index.php?action=checkout");
             try
             {
                 if (product != "bitcheck_pro" && product != "bitcheck_ultra") product = "bitcheck_pro";

@@ -12,7 +12,7 @@ public class UpdateService : IUpdateService
     /// Re-evaluated on every access; endpoints are selected with the "action" query parameter.
     /// </summary>
     private static string API_URL =>
-        $"https://updates.example/bitcheck/api.php";
+        AppConfig.ServerUrl("https://updates.example/bitcheck/api.php");
 
     public const string CURRENT_VERSION = "6.3.1.0";
 

@@ -1,0 +1,3 @@
+namespace BitCheck.Models;
+
+public enum LicenseType { Free, Pro, Ultra }

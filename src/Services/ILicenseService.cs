@@ -1,0 +1,6 @@
+namespace BitCheck.Services;
+
+public interface ILicenseService
+{
+    LicenseInfo GetStoredLicense();
+}

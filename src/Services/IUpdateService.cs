@@ -1,0 +1,6 @@
+namespace BitCheck.Services;
+
+public interface IUpdateService
+{
+    Task<UpdateInfo> CheckForUpdatesAsync();
+}
