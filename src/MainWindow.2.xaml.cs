@@ -574,6 +574,9 @@ namespace BitCheck
                 if (modified) _settingsService.SaveSettings(settings);
             }
 
+            // The logon task follows RunAtStartup, whichever branch above last changed it.
+            StartupService.Apply(_settingsService.GetSettings().RunAtStartup);
+
             // Always update footer and UI state after license change
             UpdateFooterStatus();
 
