@@ -228,7 +228,7 @@ namespace BitCheck
 
         /// <summary>One row on the copies card. done/total count saved copies;
         ///  a null onSave keeps the row informational (e.g. nothing to save anywhere).</summary>
-        private void AddCopyRow(string label, int done, int total, bool dark, Action onSave, bool proLocked = false)
+        private void AddCopyRow(string label, int done, int total, bool dark, Action? onSave = null, bool proLocked = false)
         {
             if (proLocked)
             {

@@ -173,7 +173,7 @@ del ""%~f0"" >nul 2>&1
             {
                 var cleanSource = card.DriveLetter.TrimEnd(':', '\\');
                 var html = ExportService.GenerateHtml(card.DriveLetter, card.RecoveryKey!, card.RecoveryKeyId!,
-                    Environment.MachineName, _localizationService.CurrentLanguage);
+                    Environment.MachineName, _localizationService.CurrentLanguage, false);
 
                 // Pop a native Save File dialog via owner-explicit P/Invoke.
                 // Easier than wiring up windows.storage imports for ContentDialog
@@ -272,7 +272,7 @@ del ""%~f0"" >nul 2>&1
         {
             try
             {
-                return DriveInfo.GetDrives()
+                return System.IO.DriveInfo.GetDrives()
                     .FirstOrDefault(d => d.IsReady && d.DriveType == DriveType.Removable)?.RootDirectory.FullName;
             }
             catch { return null; }

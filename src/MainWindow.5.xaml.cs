@@ -36,27 +36,29 @@ namespace BitCheck
             row.Children.Add(cmbLang);
             panel.Children.Add(row);
 
+            var builder = new SettingsBuilder { panel = panel, isFree = isFree, owner = this };
+
             // ── Protection ──
-            Section(panel, L("Settings_SectionProtection"));
-            var tglCloud      = Toggle(panel, L("Settings_CloudBackup"),   L("Settings_CloudBackupDesc"), settings.EnableCloudBackup, true);
-            var tglStart      = Toggle(panel, L("Settings_RunAtStartup"),  L("Settings_RunAtStartupDesc"), settings.RunAtStartup, true);
+            builder.AddSectionHeader(L("Settings_SectionProtection"));
+            var tglCloud      = builder.AddToggleRow(L("Settings_CloudBackup"),   L("Settings_CloudBackupDesc"), settings.EnableCloudBackup, true);
+            var tglStart      = builder.AddToggleRow(L("Settings_RunAtStartup"),  L("Settings_RunAtStartupDesc"), settings.RunAtStartup, true);
 
             // ── Notifications ──
-            Section(panel, L("SetNotify_Header"));
-            var tglNAction  = Toggle(panel, L("SetNotify_Action"),   L("SetNotify_ActionHint"), settings.NotifyAction, false);
-            var tglNRestart = Toggle(panel, L("SetNotify_Restart"),  "",                        settings.NotifyRestart, false);
-            var tglNSaved   = Toggle(panel, L("SetNotify_Saved"),    "",                        settings.NotifyBackupSaved, true);
-            var tglNUpdates = Toggle(panel, L("SetNotify_Updates"),  "",                        settings.NotifyUpdates, false);
+            builder.AddSectionHeader(L("SetNotify_Header"));
+            var tglNAction  = builder.AddToggleRow(L("SetNotify_Action"),   L("SetNotify_ActionHint"), settings.NotifyAction, false);
+            var tglNRestart = builder.AddToggleRow(L("SetNotify_Restart"),  "",                        settings.NotifyRestart, false);
+            var tglNSaved   = builder.AddToggleRow(L("SetNotify_Saved"),    "",                        settings.NotifyBackupSaved, true);
+            var tglNUpdates = builder.AddToggleRow(L("SetNotify_Updates"),  "",                        settings.NotifyUpdates, false);
 
             // ── Other ──
-            Section(panel, L("Settings_SectionOther"));
+            builder.AddSectionHeader(L("Settings_SectionOther"));
             // For free users the auto-update toggle always shows as on, whatever is stored. Saving
             // does not write it back for them.
-            var tglUpdate = Toggle(panel, L("Settings_AutoUpdate"), "", isFree || settings.AutoUpdate, true);
+            var tglUpdate = builder.AddToggleRow(L("Settings_AutoUpdate"), "", isFree || settings.AutoUpdate, true);
             if (isFree) {
                 tglUpdate.IsOn = true;
             }
-            var tglLogs = Toggle(panel, L("Settings_AppLogs"), L("Settings_AppLogsDesc"), settings.EnableLogging, false);
+            var tglLogs = builder.AddToggleRow(L("Settings_AppLogs"), L("Settings_AppLogsDesc"), settings.EnableLogging, false);
 
             // Open logs link
             var logRow = new Grid { Margin = new Thickness(0, 10, 0, 0) };

@@ -75,10 +75,10 @@ namespace BitCheck
             }
 
             // Kopfzeile: PRO-Spalte akzentuiert (bevorzugte Option), ULTRA dezenter
-            addCell(hdr(L("UpsellC_Feature").ToUpperInvariant(), Brush(100, 116, 139), Microsoft.UI.Xaml.HorizontalAlignment.Left), 0, 0, Brush(248, 250, 252), true);
-            addCell(hdr("FREE", Brush(100, 116, 139), Microsoft.UI.Xaml.HorizontalAlignment.Center), 0, 1, Brush(248, 250, 252), true);
-            addCell(hdr("PRO", Brush(255, 255, 255), Microsoft.UI.Xaml.HorizontalAlignment.Center), 0, 2, proAccent, true);
-            addCell(hdr("ULTRA", Brush(255, 255, 255), Microsoft.UI.Xaml.HorizontalAlignment.Center), 0, 3, ultraText, true);
+            addCell(Cell(L("UpsellC_Feature").ToUpperInvariant(), Brush(100, 116, 139), Microsoft.UI.Xaml.HorizontalAlignment.Left), 0, 0, Brush(248, 250, 252), true);
+            addCell(Cell("FREE", Brush(100, 116, 139), Microsoft.UI.Xaml.HorizontalAlignment.Center), 0, 1, Brush(248, 250, 252), true);
+            addCell(Cell("PRO", Brush(255, 255, 255), Microsoft.UI.Xaml.HorizontalAlignment.Center), 0, 2, proAccent, true);
+            addCell(Cell("ULTRA", Brush(255, 255, 255), Microsoft.UI.Xaml.HorizontalAlignment.Center), 0, 3, ultraText, true);
 
             for (int i = 0; i < rows.Length; i++)
             {
@@ -96,15 +96,15 @@ namespace BitCheck
                     // ULTRA); fewer throws. Any part beyond the third is ignored, so a localized
                     // price containing '|' would shift the columns.
                     var parts = rc.Except.Split('|');
-                    addCell(mark(parts[0], lastRow), i + 1, 1, null, !lastRow);
-                    addCell(mark(parts[1], lastRow), i + 1, 2, proFrame, !lastRow);
-                    addCell(mark(parts[2], lastRow), i + 1, 3, ultraFrame, !lastRow);
+                    addCell(Val(parts[0], lastRow), i + 1, 1, null, !lastRow);
+                    addCell(Val(parts[1], lastRow), i + 1, 2, proFrame, !lastRow);
+                    addCell(Val(parts[2], lastRow), i + 1, 3, ultraFrame, !lastRow);
                 }
                 else
                 {
-                    addCell(cell(rc.Free, Brush(22, 163, 74)), i + 1, 1, null, !lastRow);
-                    addCell(cell(rc.Pro, Brush(67, 56, 202)), i + 1, 2, proFrame, !lastRow);
-                    addCell(cell(rc.Ultra, ultraText), i + 1, 3, ultraFrame, !lastRow);
+                    addCell(Mark(rc.Free, Brush(22, 163, 74)), i + 1, 1, null, !lastRow);
+                    addCell(Mark(rc.Pro, Brush(67, 56, 202)), i + 1, 2, proFrame, !lastRow);
+                    addCell(Mark(rc.Ultra, ultraText), i + 1, 3, ultraFrame, !lastRow);
                 }
             }
             panel.Children.Add(table);
@@ -199,8 +199,8 @@ namespace BitCheck
                 if (LoadingOverlay != null) LoadingOverlay.Visibility = Microsoft.UI.Xaml.Visibility.Visible;
                 var result = await _licenseService.GetCheckoutUrlAsync(_machineHash, email, product);
                 bool success = result.success;
-                string url = result.url;
-                string error = result.error;
+                string url = result.checkoutUrl;
+                string error = result.diagnostics;
                 if (LoadingOverlay != null) LoadingOverlay.Visibility = Microsoft.UI.Xaml.Visibility.Collapsed;
                 if (!success)
                 {
@@ -244,7 +244,7 @@ namespace BitCheck
                     if (string.IsNullOrWhiteSpace(key)) { ShowToast(L("Buy_NoKey"), InfoBarSeverity.Warning); return; }
                     var activation = await _licenseService.ActivateLicenseAsync(email, key, _machineHash);
                     bool ok = activation.success;
-                    string msg = activation.message;
+                    string msg = activation.error;
                     // The order matters here: features are unlocked and the license is reloaded
                     // before the success dialog is shown.
                     if (ok) { EnableProFeaturesAfterActivation(); LoadLicense(); await ShowActivationSuccessDialog(); }

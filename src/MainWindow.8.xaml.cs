@@ -26,7 +26,7 @@ namespace BitCheck
     {
         private static readonly HttpClient _sharedHttpClient = new HttpClient();
         /// <summary>Add a table cell with an optional bottom rule.</summary>
-        private static void AddTableRow(Microsoft.UI.Xaml.Controls.Grid table, UIElement el, int row, int col, SolidColorBrush? bg = null, bool rule = true)
+        internal static void AddTableRow(Microsoft.UI.Xaml.Controls.Grid table, UIElement el, int row, int col, SolidColorBrush? bg = null, bool rule = true)
         {
             // The Border is the grid child, so its background and bottom rule cover the whole
             // cell; rule false gives zero thickness, for example on a last row.

@@ -172,6 +172,49 @@ public sealed partial class MainWindow
         UpdateTrayState(false);
     }
 
+    /// <summary>Colours the hero's icon circle, its glyph and the card around it.</summary>
+    private void SetHeroTone(string glyph, SolidColorBrush circleBg, SolidColorBrush circleFg,
+        SolidColorBrush cardBg, SolidColorBrush cardBorder)
+    {
+        HeroIcon.Glyph = glyph;
+        HeroIcon.Foreground = circleFg;
+        HeroIconCircle.Background = circleBg;
+        HeroCard.Background = cardBg;
+        HeroCard.BorderBrush = cardBorder;
+    }
+
+    /// <summary>Sets what the primary button does; a null text hides the button.</summary>
+    private void SetHeroButton(HeroAction action, string glyph, string text)
+    {
+        _heroAction = action;
+        HeroPrimaryButton.Visibility = text == null ? Visibility.Collapsed : Visibility.Visible;
+        HeroPrimaryIcon.Glyph = glyph ?? "";
+        HeroPrimaryText.Text = text ?? "";
+    }
+
+    /// <summary>Neutral "checking your drives" state until a scan has finished.</summary>
+    private void SetHeroScanning()
+    {
+        SetHeroTone("\uE721", Brush(241, 245, 249), Brush(100, 116, 139), Brush(255, 255, 255), Brush(226, 232, 240));
+        SetHeroKicker(null, null);
+        HeroTitle.Text = L("Hero_ScanningTitle");
+        HeroSubtitle.Text = L("Hero_ScanningSubtitle");
+        HeroSummary.Text = "";
+        HeroSummary.Visibility = Visibility.Collapsed;
+        SetHeroButton(HeroAction.None, null, null);
+        SetHeroSecondary(null);
+        HeroExplainLink.Visibility = Visibility.Collapsed;
+        HeroActionRow.Visibility = Visibility.Collapsed;
+        ShowHeroChips(null);
+    }
+
+    // The link reads "Do I need encryption?" only in the not-encrypted state.
+    private async void HeroExplainLink_Click(object sender, RoutedEventArgs e)
+    {
+        if (HeroExplainText.Text == L("Hero2_NotEncLink")) await ShowExplainEncryptionDialog();
+        else await ShowExplainKeyDialog();
+    }
+
     // 二级行短句,空则隐藏
     private void SetHeroKicker(string text, SolidColorBrush fg)
     {

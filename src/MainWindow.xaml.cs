@@ -152,6 +152,10 @@ namespace BitCheck
             _updateCheckTimer.Interval = TimeSpan.FromSeconds(30);
             _updateCheckTimer.Tick += (s, e) => CheckUpdates();
 
+            _infoBarTimer = new DispatcherTimer();
+            _infoBarTimer.Interval = TimeSpan.FromSeconds(5);
+            _infoBarTimer.Tick += InfoBarTimer_Tick;
+
             CreateDesktopShortcutIfNeeded();
         }
 
