@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.Text.Json;
 using BitCheck.Services;
 
@@ -14,16 +15,56 @@ public class CliServiceTests
         Assert.Equal(2, CliService.Run(new[] { "BitCheck.exe", "--cli", "status", "--out", "x.txt" }, elevated: true));
     }
 
-    [Fact]
-    public void Run_NotElevated_WritesNotAdmin()
+    [Theory]
+    [InlineData(false, "status", null, "not_admin")]   // the admin check comes first
+    [InlineData(true, "key", "C:\\", "bad_drive")]     // only "X:" is a drive
+    [InlineData(true, "wipe", "C:", "bad_op")]
+    public void Run_RejectedCall_WritesErrorCodeAndExitsOne(bool elevated, string op, string? drive, string err)
     {
+        var path = TempJson();
+        var args = new List<string> { "BitCheck.exe", "--cli", op, "--out", path };
+        if (drive != null) args.AddRange(new[] { "--drive", drive });
+        try
+        {
+            Assert.Equal(1, CliService.Run(args.ToArray(), elevated));
+            using var doc = JsonDocument.Parse(File.ReadAllText(path));
+            Assert.False(doc.RootElement.GetProperty("ok").GetBoolean());
+            Assert.Equal(err, doc.RootElement.GetProperty("err").GetString());
+        }
+        finally { File.Delete(path); }
+    }
+
+    [Fact]
+    public void Run_ResultCannotBeWritten_ExitsThree()
+    {
+        var path = Path.Combine(Path.GetTempPath(), $"bitcheck-missing-{Guid.NewGuid():N}", "out.json");
+        Assert.Equal(3, CliService.Run(new[] { "BitCheck.exe", "--cli", "status", "--out", path }, elevated: false));
+    }
+
+    /// <summary>The app's own start (Main): --cli runs the CLI without a window; here it is not elevated.</summary>
+    [Fact]
+    public void AppStart_CliRoute_WritesNotAdminOrNeedsOut()
+    {
+        var dll = Directory.GetFiles(Path.Combine(TestSupport.RepoRoot, "src", "bin"), "BitCheck.dll", SearchOption.AllDirectories)
+            .OrderByDescending(File.GetLastWriteTimeUtc).First();
+        int Start(params string[] args)
+        {
+            var psi = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
+            psi.ArgumentList.Add(dll);
+            foreach (var a in args) psi.ArgumentList.Add(a);
+            using var p = Process.Start(psi)!;
+            p.WaitForExit(60_000);
+            return p.ExitCode;
+        }
+
         var path = TempJson();
         try
         {
-            Assert.Equal(1, CliService.Run(new[] { "BitCheck.exe", "--cli", "status", "--out", path }, elevated: false));
+            Assert.Equal(1, Start("--cli", "status", "--out", path));
             using var doc = JsonDocument.Parse(File.ReadAllText(path));
-            Assert.False(doc.RootElement.GetProperty("ok").GetBoolean());
             Assert.Equal("not_admin", doc.RootElement.GetProperty("err").GetString());
+            File.Delete(path);
+            Assert.Equal(2, Start("--cli", "status"));
         }
         finally { File.Delete(path); }
     }
