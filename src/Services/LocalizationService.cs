@@ -1733,6 +1733,10 @@ public class LocalizationService
             "Aktualizacja nie powiodła się."
         },
         {
+            "Update_Check_Failed",
+            "Nie udało się sprawdzić aktualizacji."
+        },
+        {
             "Balloon_NoDrives",
             "Nie wykryto dysków."
         },
@@ -3558,6 +3562,10 @@ public class LocalizationService
         {
             "Update_Failed",
             "The update failed."
+        },
+        {
+            "Update_Check_Failed",
+            "Couldn't check for updates."
         },
         {
             "Balloon_NoDrives",
