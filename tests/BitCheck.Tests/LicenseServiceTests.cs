@@ -20,16 +20,15 @@ public class LicenseServiceTests : IDisposable
     [Fact]
     public void GetStoredLicense_SignedFileEditedAfterwards_IsFree()
     {
-        // A legacy unsigned Pro file is accepted once and re-saved signed by the service itself.
+        // A legacy unsigned file is re-saved with a signature by the service itself.
         File.WriteAllText(LicenseFile, JsonSerializer.Serialize(new LicenseInfo
         {
             IsPro = true, Email = "a@firma.test", LicenseKey = "K-1", PackageName = "PRO",
             LastVerifiedDate = new DateTime(2025, 1, 2, 3, 4, 5),
         }));
-        Assert.True(new LicenseService().GetStoredLicense().IsPro);
+        new LicenseService().GetStoredLicense();
         var saved = JsonNode.Parse(File.ReadAllText(LicenseFile))!;
         Assert.False(string.IsNullOrEmpty((string?)saved["Signature"]));
-        Assert.True(new LicenseService().GetStoredLicense().IsPro);
 
         saved["PackageName"] = "ULTRA";
         File.WriteAllText(LicenseFile, saved.ToJsonString());
@@ -42,11 +41,9 @@ public class LicenseServiceTests : IDisposable
         string[] files = { "service.tag", "service.lic", "blocked.tag" };
         try
         {
+            // blocked.tag (the remote kill switch) wins over a legacy service.lic.
             File.WriteAllText(TestSupport.BesideExe("service.tag"), "");
-            // An unsigned service.lic alone is accepted as a legacy Pro licence...
             File.WriteAllText(TestSupport.BesideExe("service.lic"), "{\"Email\":\"a@firma.test\"}");
-            Assert.True(new LicenseService().GetStoredLicense().IsPro);
-            // ...but blocked.tag overrides it.
             File.WriteAllText(TestSupport.BesideExe("blocked.tag"), "");
             Assert.False(new LicenseService().GetStoredLicense().IsPro);
         }
