@@ -139,37 +139,28 @@ namespace BitCheck
             }
         }
 
-        private async Task ShowExplainKeyDialog()
+        private Task ShowExplainKeyDialog() => ShowExplainDialog("Explain_Key");
+
+        // The link text names the site.
+        private Task ShowExplainEncryptionDialog() => ShowExplainDialog("Explain_Enc", "https://drivekeys.example/");
+
+        /// <summary>Title and three paragraphs of one explanation (the last as a note), and an optional "more online" link.</summary>
+        private async Task ShowExplainDialog(string prefix, string? moreUrl = null)
         {
             var panel = new StackPanel { Spacing = 12, Width = 440 };
-            panel.Children.Add(DialogParagraph(L("Explain_Key_P1")));
-            panel.Children.Add(DialogParagraph(L("Explain_Key_P2")));
-            panel.Children.Add(NoteBox(L("Explain_Key_P3")));
+            panel.Children.Add(DialogParagraph(L(prefix + "_P1")));
+            panel.Children.Add(DialogParagraph(L(prefix + "_P2")));
+            panel.Children.Add(NoteBox(L(prefix + "_P3")));
+            if (moreUrl != null)
+            {
+                var more = new HyperlinkButton { Content = L("Explain_MoreOnline"), Padding = new Thickness(0) };
+                more.Click += (s, e) => OpenUrl(moreUrl);
+                panel.Children.Add(more);
+            }
 
             var dialog = new ContentDialog
             {
-                Title = L("Explain_Key_Title"),
-                Content = panel,
-                CloseButtonText = L("Understood"),
-                DefaultButton = ContentDialogButton.Close,
-            };
-            await ShowDialogAsync(dialog);
-        }
-
-        private async Task ShowExplainEncryptionDialog()
-        {
-            var panel = new StackPanel { Spacing = 12, Width = 440 };
-            panel.Children.Add(DialogParagraph(L("Explain_Enc_P1")));
-            panel.Children.Add(DialogParagraph(L("Explain_Enc_P2")));
-            panel.Children.Add(NoteBox(L("Explain_Enc_P3")));
-            // The link text names the site.
-            var more = new HyperlinkButton { Content = L("Explain_MoreOnline"), Padding = new Thickness(0) };
-            more.Click += (s, e) => OpenUrl("https://drivekeys.example/");
-            panel.Children.Add(more);
-
-            var dialog = new ContentDialog
-            {
-                Title = L("Explain_Enc_Title"),
+                Title = L(prefix + "_Title"),
                 Content = panel,
                 CloseButtonText = L("Understood"),
                 DefaultButton = ContentDialogButton.Close,
