@@ -48,7 +48,6 @@ namespace BitCheck
 
                 ShowToast(L("Update_Downloading"), InfoBarSeverity.Informational);
 
-                _sharedHttpClient.Timeout = TimeSpan.FromMinutes(10);
                 using var response = await _sharedHttpClient.GetAsync(downloadUrl, HttpCompletionOption.ResponseHeadersRead);
                 response.EnsureSuccessStatusCode();
                 var totalBytes = response.Content.Headers.ContentLength ?? -1L;

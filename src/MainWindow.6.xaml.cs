@@ -395,8 +395,14 @@ namespace BitCheck
                         if (!string.IsNullOrEmpty(drive))
                             _ = HandleCreateRecoveryKeyForDialogAsync(drive);
                         break;
+                    case "encrypt":
+                        ActivateWindow(_hWnd);
+                        var card = _driveCards.FirstOrDefault(x => x.DriveLetter == drive);
+                        if (card != null) Card_EnableBitLockerClicked(card, EventArgs.Empty);
+                        break;
                     case "restart":
-                        RestartApplication();
+                        ActivateWindow(_hWnd);
+                        _ = ConfirmAndRestartAsync();
                         break;
                     // "later" / default → nothing
                 }

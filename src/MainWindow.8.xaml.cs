@@ -24,7 +24,7 @@ namespace BitCheck
 {
     public sealed partial class MainWindow : Window
     {
-        private static readonly HttpClient _sharedHttpClient = new HttpClient();
+        private static readonly HttpClient _sharedHttpClient = new HttpClient { Timeout = TimeSpan.FromMinutes(10) };
         /// <summary>Add a table cell with an optional bottom rule.</summary>
         internal static void AddTableRow(Microsoft.UI.Xaml.Controls.Grid table, UIElement el, int row, int col, SolidColorBrush? bg = null, bool rule = true)
         {

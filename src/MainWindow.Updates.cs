@@ -142,7 +142,12 @@ namespace BitCheck
                 if (!await _updateService.AcknowledgeNotificationAsync(id) && !s.PendingNotificationAcks.Contains(id))
                     s.PendingNotificationAcks.Add(id);
             }
-            if (changed) _settingsService.SaveSettings(s);
+            if (!changed) return;
+            // Read again: the awaits above may have let another save in.
+            var fresh = _settingsService.GetSettings();
+            fresh.PendingNotificationAcks = s.PendingNotificationAcks;
+            fresh.LastRemoteMessageId = s.LastRemoteMessageId;
+            _settingsService.SaveSettings(fresh);
         }
 
         private void RemoteMessageBar_Closed(InfoBar sender, InfoBarClosedEventArgs args)
