@@ -141,7 +141,6 @@ namespace BitCheck
 
         private Task ShowExplainKeyDialog() => ShowExplainDialog("Explain_Key");
 
-        // The link text names the site.
         private Task ShowExplainEncryptionDialog() => ShowExplainDialog("Explain_Enc", "https://drivekeys.example/");
 
         /// <summary>Title and three paragraphs of one explanation (the last as a note), and an optional "more online" link.</summary>

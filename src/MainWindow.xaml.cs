@@ -194,8 +194,7 @@ namespace BitCheck
                 if (GlobalInfoBar == null) return;
                 
                 // Stopping and then starting restarts the auto-dismiss countdown, so every new
-                // message stays up for the full interval. If _infoBarTimer is null, the bar stays
-                // open until the user closes it.
+                // message stays up for the full interval.
                 _infoBarTimer?.Stop();
                 GlobalInfoBar.Severity = severity;
                 GlobalInfoBar.Message = message;

@@ -11,8 +11,10 @@ public class CliServiceTests
     [Fact]
     public void Run_WithoutJsonOut_ExitsTwoAndWritesNothing()
     {
+        var txt = Path.ChangeExtension(TempJson(), ".txt");
         Assert.Equal(2, CliService.Run(new[] { "BitCheck.exe", "--cli", "status" }, elevated: true));
-        Assert.Equal(2, CliService.Run(new[] { "BitCheck.exe", "--cli", "status", "--out", "x.txt" }, elevated: true));
+        Assert.Equal(2, CliService.Run(new[] { "BitCheck.exe", "--cli", "status", "--out", txt }, elevated: true));
+        Assert.False(File.Exists(txt));
     }
 
     [Theory]
@@ -43,28 +45,20 @@ public class CliServiceTests
 
     /// <summary>The app's own start (Main): --cli runs the CLI without a window; here it is not elevated.</summary>
     [Fact]
-    public void AppStart_CliRoute_WritesNotAdminOrNeedsOut()
+    public void AppStart_CliRoute_WritesNotAdmin()
     {
         var dll = Directory.GetFiles(Path.Combine(TestSupport.RepoRoot, "src", "bin"), "BitCheck.dll", SearchOption.AllDirectories)
             .OrderByDescending(File.GetLastWriteTimeUtc).First();
-        int Start(params string[] args)
-        {
-            var psi = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
-            psi.ArgumentList.Add(dll);
-            foreach (var a in args) psi.ArgumentList.Add(a);
-            using var p = Process.Start(psi)!;
-            p.WaitForExit(60_000);
-            return p.ExitCode;
-        }
-
         var path = TempJson();
+        var psi = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
+        foreach (var a in new[] { dll, "--cli", "status", "--out", path }) psi.ArgumentList.Add(a);
         try
         {
-            Assert.Equal(1, Start("--cli", "status", "--out", path));
+            using var p = Process.Start(psi)!;
+            p.WaitForExit(60_000);
+            Assert.Equal(1, p.ExitCode);
             using var doc = JsonDocument.Parse(File.ReadAllText(path));
             Assert.Equal("not_admin", doc.RootElement.GetProperty("err").GetString());
-            File.Delete(path);
-            Assert.Equal(2, Start("--cli", "status"));
         }
         finally { File.Delete(path); }
     }

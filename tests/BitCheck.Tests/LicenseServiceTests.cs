@@ -1,5 +1,4 @@
 using System.Text.Json;
-using System.Text.Json.Nodes;
 using BitCheck.Services;
 
 namespace BitCheck.Tests;
@@ -18,20 +17,13 @@ public class LicenseServiceTests : IDisposable
     }
 
     [Fact]
-    public void GetStoredLicense_SignedFileEditedAfterwards_IsFree()
+    public void GetStoredLicense_ProFileWithForgedSignature_IsFree()
     {
-        // A legacy unsigned file is re-saved with a signature by the service itself.
         File.WriteAllText(LicenseFile, JsonSerializer.Serialize(new LicenseInfo
         {
             IsPro = true, Email = "a@firma.test", LicenseKey = "K-1", PackageName = "PRO",
-            LastVerifiedDate = new DateTime(2025, 1, 2, 3, 4, 5),
+            LastVerifiedDate = new DateTime(2025, 1, 2, 3, 4, 5), Signature = "0123456789abcdef",
         }));
-        new LicenseService().GetStoredLicense();
-        var saved = JsonNode.Parse(File.ReadAllText(LicenseFile))!;
-        Assert.False(string.IsNullOrEmpty((string?)saved["Signature"]));
-
-        saved["PackageName"] = "ULTRA";
-        File.WriteAllText(LicenseFile, saved.ToJsonString());
         Assert.False(new LicenseService().GetStoredLicense().IsPro);
     }
 

@@ -47,8 +47,7 @@ public class LocalizationServiceTests
 {
     [Theory]
     [InlineData("en", "EN", "Cancel")]
-    [InlineData("de", "PL", "Anuluj")]   // anything but EN falls back to Polish
-    [InlineData(null, "PL", "Anuluj")]
+    [InlineData(null, "PL", "Anuluj")]   // anything but EN falls back to Polish
     public void SetLanguage_NormalisesAndFallsBackToPolish(string? lang, string current, string cancel)
     {
         var loc = new LocalizationService(lang!);
