@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Linq;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Management;
 using System.Text.Json;
@@ -51,7 +52,7 @@ namespace BitCheck.Services
             try
             {
                 using var searcher = new ManagementObjectSearcher(@"Root\CIMV2\Security\MicrosoftVolumeEncryption", "SELECT * FROM Win32_EncryptableVolume");
-                searcher.Get();
+                searcher.Get().Dispose();
                 return true;
             }
             catch
@@ -632,7 +633,7 @@ namespace BitCheck.Services
                 // produces.
                 string encoded = Convert.ToBase64String(Encoding.Unicode.GetBytes(script));
 
-                var process = CreateProcess("powershell.exe", "-NoProfile -NonInteractive -ExecutionPolicy Bypass -EncodedCommand " + encoded);
+                using var process = CreateProcess("powershell.exe", "-NoProfile -NonInteractive -ExecutionPolicy Bypass -EncodedCommand " + encoded);
                 // Overrides the encoding CreateProcess sets, so the JSON text is decoded as UTF-8
                 // before parsing.
                 process.StartInfo.StandardOutputEncoding = Encoding.UTF8;
@@ -723,7 +724,7 @@ namespace BitCheck.Services
             var info = new BitLockerInfo { DriveLetter = driveLetter };
             try
             {
-                var process = CreateProcess("manage-bde.exe", $"-status {driveLetter}");
+                using var process = CreateProcess("manage-bde.exe", $"-status {driveLetter}");
                 process.Start();
                 string output = process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
@@ -749,7 +750,7 @@ namespace BitCheck.Services
                     // Still try to show the key - an unreadable state is not a reason to hide a usable recovery password
                     try
                     {
-                        var pProcess = CreateProcess("manage-bde.exe", $"-protectors -get {driveLetter}");
+                        using var pProcess = CreateProcess("manage-bde.exe", $"-protectors -get {driveLetter}");
                         pProcess.Start();
                         string pOutput = pProcess.StandardOutput.ReadToEnd();
                         pProcess.WaitForExit();
@@ -833,7 +834,7 @@ namespace BitCheck.Services
                 // 3. Read the recovery key only when the volume shows any sign of encryption
                 if (info.IsEncrypted || inProgress || info.EncryptionPercentage > 0 || decryptionInProgress || hasNumericalPassword || isWaitingForActivation)
                 {
-                    var pProcess = CreateProcess("manage-bde.exe", $"-protectors -get {driveLetter}");
+                    using var pProcess = CreateProcess("manage-bde.exe", $"-protectors -get {driveLetter}");
                     pProcess.Start();
                     string pOutput = pProcess.StandardOutput.ReadToEnd();
                     pProcess.WaitForExit();
@@ -1006,6 +1007,8 @@ namespace BitCheck.Services
             else if (File.Exists(system32Path))
                 fullPath = system32Path;
 
+            // Console tools write in the OEM (console) code page, e.g. 852 on a Polish system.
+            var consoleEncoding = CodePagesEncodingProvider.Instance.GetEncoding(CultureInfo.CurrentCulture.TextInfo.OEMCodePage) ?? Encoding.Default;
             return new Process
             {
                 StartInfo = new ProcessStartInfo
@@ -1016,7 +1019,8 @@ namespace BitCheck.Services
                     RedirectStandardOutput = true,
                     RedirectStandardError = true,
                     CreateNoWindow = true,
-                    StandardOutputEncoding = Encoding.Default,
+                    StandardOutputEncoding = consoleEncoding,
+                    StandardErrorEncoding = consoleEncoding,
                     WorkingDirectory = Environment.GetFolderPath(Environment.SpecialFolder.System)
                 }
             };

@@ -1,3 +1,5 @@
+using System.Globalization;
+using System.Text;
 using System.Text.RegularExpressions;
 using BitCheck.Services;
 
@@ -38,6 +40,31 @@ public class BitLockerServiceTests : IDisposable
         Assert.Equal(ok, success);
         if (!ok) Assert.StartsWith("ERROR:", error);
         Assert.Equal(after, State("E"));
+    }
+
+    [Fact]
+    public async Task EncryptDrive_PolishError_IsReadInConsoleCodePage()
+    {
+        // A Polish manage-bde writes its error in code page 852.
+        var bin = Directory.CreateTempSubdirectory("bitcheck-bde-pl-").FullName;
+        var message = "BŁĄD: Wolumin E: jest już zaszyfrowany.";
+        File.WriteAllBytes(Path.Combine(bin, "error.txt"), CodePagesEncodingProvider.Instance.GetEncoding(852)!.GetBytes(message + "\n"));
+        var exe = Path.Combine(bin, "manage-bde.exe");
+        File.WriteAllText(exe, $"#!/bin/sh\ncat '{bin}/error.txt' >&2\nexit 1\n");
+        File.SetUnixFileMode(exe, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+        var (path, culture) = (Environment.GetEnvironmentVariable("PATH"), CultureInfo.CurrentCulture);
+        Environment.SetEnvironmentVariable("PATH", bin + Path.PathSeparator + path);
+        CultureInfo.CurrentCulture = new CultureInfo("pl-PL");
+        try
+        {
+            Assert.Equal((false, message), await _svc.EncryptDriveAsync("E:"));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+            Environment.SetEnvironmentVariable("PATH", path);
+            Directory.Delete(bin, true);
+        }
     }
 
     [Theory]
