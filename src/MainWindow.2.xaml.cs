@@ -313,9 +313,15 @@ namespace BitCheck
                     szTip = tip
                 };
 
-                // NIM_MODIFY replaces only icon + tip, without re-adding the icon.
+                // NIM_MODIFY replaces only icon + tip, without re-adding the icon. The icon it
+                // replaced is destroyed; one the shell refused is destroyed at once.
                 if (NativeInterop.Shell_NotifyIcon(NativeInterop.NIM_MODIFY, ref data))
+                {
                     _trayStateKey = state + tip;
+                    if (_trayStateIcon != IntPtr.Zero) NativeInterop.DestroyIcon(_trayStateIcon);
+                    _trayStateIcon = newIcon;
+                }
+                else NativeInterop.DestroyIcon(newIcon);
             }
             catch (Exception ex)
             {
@@ -893,9 +899,9 @@ namespace BitCheck
         private void UpdateMetaText()
         {
             if (MetaText == null) return;
-            // The time shown is when this method runs, not when the scan finished.
+            // The time shown is when the last scan finished.
             MetaText.Text = _firstScanDone
-                ? string.Format(L("Footer_Checked"), DateTime.Now.ToString("HH:mm"))
+                ? string.Format(L("Footer_Checked"), _lastScanTime.ToString("HH:mm"))
                 : L("ScanProgress");
         }
 

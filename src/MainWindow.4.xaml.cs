@@ -79,14 +79,18 @@ namespace BitCheck
 
                 LogService.Info($"Pobrano aktualizacje {version} ({downloadedBytes / (1024 * 1024.0):F1} MB)");
 
-                // Require a digital signature on the downloaded update before it may
-                // replace our executable; an unsigned file is rejected and deleted.
+                // Require a valid digital signature on the downloaded update before it may
+                // replace our executable: intact, chained to a trusted root and, when the running
+                // exe is signed, from the same publisher. Any other file is rejected and deleted.
                 try
                 {
                     var cert = X509Certificate.CreateFromSignedFile(tempFile);
-                    if (cert == null)
+                    string? ownPublisher = null;
+                    try { ownPublisher = X509Certificate.CreateFromSignedFile(Environment.ProcessPath!).Subject; } catch (CryptographicException) { }
+                    if (cert == null || !NativeInterop.IsSignatureTrusted(tempFile)
+                        || (ownPublisher != null && cert.Subject != ownPublisher))
                     {
-                        LogService.Error("Update rejected: downloaded file has no digital signature.");
+                        LogService.Error("Update rejected: downloaded file has no trusted digital signature.");
                         ShowToast(L("Update_NoSignature"), InfoBarSeverity.Error);
                         try { File.Delete(tempFile); } catch { }
                         return;

@@ -524,10 +524,10 @@ namespace BitCheck
                 // file handles released, the full normal startup path runs again.
                 try
                 {
-                    Microsoft.Windows.AppLifecycle.AppInstance.Restart("");
-                    // This return is reached only when Restart does not throw. The exe fallback
-                    // below runs only after an exception.
-                    return; // a new instance of this process is starting; don't close the window manually
+                    // On success Restart does not return; otherwise it returns the failure reason and
+                    // the exe fallback below runs.
+                    var reason = Microsoft.Windows.AppLifecycle.AppInstance.Restart("");
+                    LogService.Error("AppInstance.Restart failed: " + reason);
                 }
                 catch (Exception ex)
                 {

@@ -144,6 +144,7 @@ namespace BitCheck
                 }
 
                 _firstScanDone = true;
+                _lastScanTime = DateTime.Now;
                 UpdateHero();
                 UpdateMetaText();
                 FitWindowToDrives(_driveCards.Count);

@@ -38,6 +38,7 @@ namespace BitCheck
         private readonly SemaphoreSlim _dialogLock = new(1, 1);
         private Dictionary<string, bool> _lastEncryptedStates = new();
         private string _trayStateKey = "";
+        private IntPtr _trayStateIcon;
         private bool _isAppClosing = false;
         /// <summary>
         /// Marked volatile because the flag may be read from threads other than the one that sets
@@ -48,6 +49,7 @@ namespace BitCheck
         private string _lastReportSignature = "";
         private DateTime _lastReportTime = DateTime.MinValue;
         private bool _firstScanDone = false;
+        private DateTime _lastScanTime;
         private DispatcherTimer? _monitoringTimer;
         private DispatcherTimer? _updateCheckTimer;
         private DispatcherTimer? _infoBarTimer;

@@ -481,6 +481,7 @@ namespace BitCheck.BitCheck_XamlTypeInfo
             case 29: // Microsoft.UI.Xaml.Controls.InfoBarTemplateSettings
                 {
                     var xamlTypeLocal = new global::BitCheck.BitCheck_XamlTypeInfo.XamlUserType(this, typeName, type, GetXamlTypeByName("Microsoft.UI.Xaml.DependencyObject"));
+                    xamlTypeLocal.Activator = Activate_29_InfoBarTemplateSettings;
                     xamlTypeLocal.SetIsReturnTypeStub();
                     xamlType = xamlTypeLocal;
                     }

@@ -95,6 +95,9 @@ internal static class NativeInterop
     public static extern IntPtr LoadImage(IntPtr hInst, string name, uint type, int cx, int cy, uint fuLoad);
 
     [DllImport("user32.dll")]
+    public static extern bool DestroyIcon(IntPtr hIcon);
+
+    [DllImport("user32.dll")]
     public static extern bool ShowWindow(IntPtr hWnd, int nCmdShow);
 
     [DllImport("user32.dll")]
@@ -131,4 +134,62 @@ internal static class NativeInterop
 
     [DllImport("comdlg32.dll", CharSet = CharSet.Unicode)]
     public static extern bool GetSaveFileName(ref OPENFILENAME lpofn);
+
+    // ----- Authenticode check of a downloaded file (wintrust) -----
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    private struct WINTRUST_FILE_INFO
+    {
+        public int cbStruct;
+        public string pcwszFilePath;
+        public IntPtr hFile;
+        public IntPtr pgKnownSubject;
+    }
+
+    [StructLayout(LayoutKind.Sequential)]
+    private struct WINTRUST_DATA
+    {
+        public int cbStruct;
+        public IntPtr pPolicyCallbackData;
+        public IntPtr pSIPClientData;
+        public int dwUIChoice;
+        public int fdwRevocationChecks;
+        public int dwUnionChoice;
+        public IntPtr pFile;
+        public int dwStateAction;
+        public IntPtr hWVTStateData;
+        public IntPtr pwszURLReference;
+        public int dwProvFlags;
+        public int dwUIContext;
+        public IntPtr pSignatureSettings;
+    }
+
+    [DllImport("wintrust.dll", CharSet = CharSet.Unicode)]
+    private static extern int WinVerifyTrust(IntPtr hwnd, [MarshalAs(UnmanagedType.LPStruct)] Guid pgActionID, ref WINTRUST_DATA pWVTData);
+
+    /// <summary>
+    /// True when the file's Authenticode signature is intact and chains to a trusted root
+    /// (WINTRUST_ACTION_GENERIC_VERIFY_V2, no UI).
+    /// </summary>
+    public static bool IsSignatureTrusted(string path)
+    {
+        var file = new WINTRUST_FILE_INFO { cbStruct = Marshal.SizeOf<WINTRUST_FILE_INFO>(), pcwszFilePath = path };
+        IntPtr pFile = Marshal.AllocHGlobal(file.cbStruct);
+        try
+        {
+            Marshal.StructureToPtr(file, pFile, false);
+            var data = new WINTRUST_DATA
+            {
+                cbStruct = Marshal.SizeOf<WINTRUST_DATA>(),
+                dwUIChoice = 2,     // WTD_UI_NONE
+                dwUnionChoice = 1,  // WTD_CHOICE_FILE
+                pFile = pFile
+            };
+            return WinVerifyTrust(new IntPtr(-1), new Guid("00AAC56B-CD44-11d0-8CC2-00C04FC295EE"), ref data) == 0;
+        }
+        finally
+        {
+            Marshal.DestroyStructure<WINTRUST_FILE_INFO>(pFile);
+            Marshal.FreeHGlobal(pFile);
+        }
+    }
 }

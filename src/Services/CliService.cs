@@ -60,6 +60,8 @@ public static class CliService
                 return Write(out_, Fail(result, "bad_drive", "Use --drive X:"));
 
             LogService.Info($"[CLI] {op} {drive}");
+            // Kept apart for the timeout answer: the operation may still be writing to result.
+            var timeoutResult = new Dictionary<string, object?>(result);
             // Run is synchronous and blocks in Wait below. Running the async work on the thread
             // pool means its awaits never need the blocked calling thread.
             var task = System.Threading.Tasks.Task.Run(() => op switch
@@ -71,7 +73,7 @@ public static class CliService
                 _ => System.Threading.Tasks.Task.FromResult(Fail(result, "bad_op", "Unknown operation.")),
             });
             if (!task.Wait(TimeSpan.FromMinutes(3)))
-                return Write(out_, Fail(result, "timeout",
+                return Write(out_, Fail(timeoutResult, "timeout",
                     "BitCheck did not finish in 3 minutes."));
             // task.Result is the same dictionary as result, now filled in by the operation.
             return Write(out_, task.Result);
