@@ -396,7 +396,7 @@ namespace BitCheck.Services
 
             try
             {
-                bool wmiSuccess = false;
+                bool protectionStatusRead = false;
                 try
                 {
                     var psResult = vol.InvokeMethod("GetProtectionStatus", null, null);
@@ -407,7 +407,7 @@ namespace BitCheck.Services
                         // IsEncrypted false until conversion status says otherwise.
                         info.ProtectionStatus = protectionStatus == 1 ? "On" : "Off";
                         info.IsEncrypted = (protectionStatus == 1);
-                        wmiSuccess = true;
+                        protectionStatusRead = true;
                     }
                 }
                 catch (Exception ex)
@@ -416,13 +416,13 @@ namespace BitCheck.Services
                 }
 
                 // No protection status -> WMI interface broken, fall back to manage-bde
-                if (!wmiSuccess)
+                if (!protectionStatusRead)
                 {
                     WarnOnce("fallback:" + driveLetter, $"[WMI] Protection status unknown for {driveLetter}, falling back to legacy manage-bde.");
                     return GetBitLockerStatus(driveLetter);
                 }
 
-                bool conversionStatusFailed = false;
+                bool conversionStatusRead = false;
                 uint conversionStatusValue = 0;
                 try
                 {
@@ -438,7 +438,7 @@ namespace BitCheck.Services
                         // Set on any non-null reply, even when ConversionStatus or
                         // EncryptionPercentage is missing, and a missing field then reads as 0
                         // (fully decrypted, 0%).
-                        conversionStatusFailed = true; // Reusing variable as success flag
+                        conversionStatusRead = true;
                         uint conversionStatus = 0;
                         if (convResult["ConversionStatus"] != null)
                             conversionStatus = Convert.ToUInt32(convResult["ConversionStatus"]);
@@ -473,7 +473,7 @@ namespace BitCheck.Services
                 }
 
                 // No conversion status -> WMI interface broken, fall back to manage-bde
-                if (!conversionStatusFailed)
+                if (!conversionStatusRead)
                 {
                     // The fallback is not optional: without a conversion status the percentage,
                     // progress flags and waiting-state check below would all read as 0 and
@@ -513,14 +513,14 @@ namespace BitCheck.Services
                             {
                                 // Reads each protector separately. A failure on one is logged and
                                 // the loop moves on; the first non-blank password wins.
-                                foreach (string pid in protectorIds)
+                                foreach (string protectorId in protectorIds)
                                 {
                                     try
                                     {
                                         var detailParams = vol.GetMethodParameters("GetKeyProtectorNumericalPassword");
                                         if (detailParams != null)
                                         {
-                                            detailParams["VolumeKeyProtectorID"] = pid;
+                                            detailParams["VolumeKeyProtectorID"] = protectorId;
                                             var detailResult = vol.InvokeMethod("GetKeyProtectorNumericalPassword", detailParams, null);
                                             if (detailResult != null && detailResult["NumericalPassword"] != null && detailResult["NumericalPassword"] != DBNull.Value)
                                             {
@@ -528,7 +528,7 @@ namespace BitCheck.Services
                                                 if (!string.IsNullOrWhiteSpace(pass))
                                                 {
                                                     info.RecoveryKey = pass;
-                                                    info.RecoveryKeyId = pid;
+                                                    info.RecoveryKeyId = protectorId;
                                                     info.HasKeyAccess = true;
                                                     break;
                                                 }
@@ -537,7 +537,7 @@ namespace BitCheck.Services
                                     }
                                     catch (Exception ex)
                                     {
-                                        LogService.Trace($"[WMI] Error reading protector {pid} for {driveLetter}: {ex.Message}");
+                                        LogService.Trace($"[WMI] Error reading protector {protectorId} for {driveLetter}: {ex.Message}");
                                     }
                                 }
                             }
@@ -662,15 +662,15 @@ namespace BitCheck.Services
                 // A missing or non-numeric property throws, and the catch then returns null so
                 // manage-bde takes over.
                 int volumeStatus = root.GetProperty("Vs").GetInt32();
-                // Holds Ps, the protection status built by the script (1 means on); the percentage
+                // Ps is the protection status built by the script (1 means on); the percentage
                 // itself comes from Pct on the next line.
-                int percentage = root.GetProperty("Ps").GetInt32();
+                int protectionStatus = root.GetProperty("Ps").GetInt32();
                 double percent = root.GetProperty("Pct").GetDouble();
 
                 var info = new BitLockerInfo
                 {
                     DriveLetter = letter,
-                    ProtectionStatus = percentage == 1 ? "On" : "Off",
+                    ProtectionStatus = protectionStatus == 1 ? "On" : "Off",
                     EncryptionPercentage = percent,
                     IsEncrypting = volumeStatus == 2 || volumeStatus == 4,
                     IsDecrypting = volumeStatus == 3 || volumeStatus == 5,
@@ -679,7 +679,7 @@ namespace BitCheck.Services
                 // Any one signal is enough. For example Vs 0, Pct 0, Ps 1 is encrypted, and so is
                 // Pct 37.5 with Ps 0.
                 info.IsEncrypted = volumeStatus == 1 || volumeStatus == 2 || volumeStatus == 4
-                    || (percent > 0 && percent < 100) || percentage == 1;
+                    || (percent > 0 && percent < 100) || protectionStatus == 1;
 
                 // Recovery passwords only (FDV may also hold key/password/TPM protectors)
                 if (root.TryGetProperty("K", out var keys))
@@ -703,13 +703,13 @@ namespace BitCheck.Services
                 }
 
                 // Suspended but initialized - same Waiting-for-Activation detection as the WMI branch
-                if (volumeStatus == 0 && percentage == 0 && info.HasKeyAccess)
+                if (volumeStatus == 0 && protectionStatus == 0 && info.HasKeyAccess)
                 {
                     info.IsEncrypted = true;
                     info.IsInitializing = true;
                 }
 
-                LogService.Info($"[PowerShell] {letter}: VolumeStatus={volumeStatus}, Prot={percentage}, {percent}%, KeyFound={info.HasKeyAccess}");
+                LogService.Info($"[PowerShell] {letter}: VolumeStatus={volumeStatus}, Prot={protectionStatus}, {percent}%, KeyFound={info.HasKeyAccess}");
                 return info;
             }
             catch (Exception ex)
@@ -766,20 +766,20 @@ namespace BitCheck.Services
                     return info;
                 }
 
-                // 1. Percentage
+                // Percentage
                 var pctMatch = Regex.Match(output, @"(?:Percentage Encrypted:|Procent zaszyfrowania:)\s*(\d+(?:[.,]\d+)?)\s*%");
                 if (pctMatch.Success)
                 {
-                    if (double.TryParse((pctMatch.Groups[1].Success ? pctMatch.Groups[1].Value : pctMatch.Groups[2].Value).Replace(",", "."), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out double pct))
+                    if (double.TryParse((pctMatch.Groups[1].Success ? pctMatch.Groups[1].Value : pctMatch.Groups[2].Value).Replace(",", "."), NumberStyles.Any, CultureInfo.InvariantCulture, out double pct))
                     {
                         info.EncryptionPercentage = pct;
                     }
                 }
 
-                // 2. States
-                bool inProgress = output.Contains("Encryption in Progress") || output.Contains("Szyfrowanie w toku");
+                // States
+                bool encryptionInProgress = output.Contains("Encryption in Progress") || output.Contains("Szyfrowanie w toku");
                 bool decryptionInProgress = output.Contains("Decryption in Progress") || output.Contains("Odszyfrowywanie w toku");
-                info.IsEncrypting = inProgress;
+                info.IsEncrypting = encryptionInProgress;
                 info.IsDecrypting = decryptionInProgress;
 
                 bool hasNumericalPassword = output.Contains("Numerical Password") || output.Contains("Hasło numeryczne");
@@ -807,7 +807,7 @@ namespace BitCheck.Services
                 }
                 else if ((output.Contains("Protection On") || output.Contains("Ochrona włączona") ||
                           output.Contains("Fully Encrypted") || output.Contains("W pełni zaszyfrowany")) ||
-                         inProgress || info.EncryptionPercentage > 0 || output.Contains("Encryption in Progress"))
+                         encryptionInProgress || info.EncryptionPercentage > 0 || output.Contains("Encryption in Progress"))
                 {
                     info.IsEncrypted = true;
                     info.ProtectionStatus = "On";
@@ -831,8 +831,8 @@ namespace BitCheck.Services
                     info.EncryptionMethod = (methodMatch.Groups[1].Success ? methodMatch.Groups[1].Value : methodMatch.Groups[2].Value).Trim();
                 }
 
-                // 3. Read the recovery key only when the volume shows any sign of encryption
-                if (info.IsEncrypted || inProgress || info.EncryptionPercentage > 0 || decryptionInProgress || hasNumericalPassword || isWaitingForActivation)
+                // Read the recovery key only when the volume shows any sign of encryption
+                if (info.IsEncrypted || encryptionInProgress || info.EncryptionPercentage > 0 || decryptionInProgress || hasNumericalPassword || isWaitingForActivation)
                 {
                     using var pProcess = CreateProcess("manage-bde.exe", $"-protectors -get {driveLetter}");
                     pProcess.Start();

@@ -33,12 +33,12 @@ public static class CliService
         // bad_op.
         string op = ArgValue(args, CliArg)?.ToLowerInvariant() ?? "";
         string? drive = ArgValue(args, "--drive")?.ToUpperInvariant();
-        string? out_ = ArgValue(args, "--out");
+        string? outPath = ArgValue(args, "--out");
 
         var result = new Dictionary<string, object?>
         {
             ["v"] = 1, ["op"] = op, ["elevated"] = elevated,
-            ["version"] = "6.3.1.0",
+            ["version"] = UpdateService.CURRENT_VERSION,
         };
 
         try
@@ -46,18 +46,18 @@ public static class CliService
             // Exit code 2 comes only from here, because without a .json path there is nowhere to
             // write. Other usage errors, such as bad_drive or bad_op, are written to the file and
             // return 1.
-            if (string.IsNullOrEmpty(out_) || !out_.EndsWith(".json", StringComparison.OrdinalIgnoreCase))
+            if (string.IsNullOrEmpty(outPath) || !outPath.EndsWith(".json", StringComparison.OrdinalIgnoreCase))
                 return 2;
 
             // The admin check runs before the drive and operation checks. Without rights, every
             // operation reports not_admin.
             if (!elevated)
-                return Write(out_, Fail(result, "not_admin", "BitCheck needs administrator rights."));
+                return Write(outPath, Fail(result, "not_admin", "BitCheck needs administrator rights."));
 
             // Only status runs without a drive. The regex rejects "C:\" and "C". An unknown
             // operation with a valid drive reaches the switch and gets bad_op.
             if (op != "status" && (drive == null || !DriveRx.IsMatch(drive)))
-                return Write(out_, Fail(result, "bad_drive", "Use --drive X:"));
+                return Write(outPath, Fail(result, "bad_drive", "Use --drive X:"));
 
             LogService.Info($"[CLI] {op} {drive}");
             // Kept apart for the timeout answer: the operation may still be writing to result.
@@ -73,17 +73,17 @@ public static class CliService
                 _ => System.Threading.Tasks.Task.FromResult(Fail(result, "bad_op", "Unknown operation.")),
             });
             if (!task.Wait(TimeSpan.FromMinutes(3)))
-                return Write(out_, Fail(timeoutResult, "timeout",
+                return Write(outPath, Fail(timeoutResult, "timeout",
                     "BitCheck did not finish in 3 minutes."));
             // task.Result is the same dictionary as result, now filled in by the operation.
-            return Write(out_, task.Result);
+            return Write(outPath, task.Result);
         }
         catch (Exception ex)
         {
             // Exceptions from Wait arrive wrapped in AggregateException, so this message is the
             // wrapper's. The exit code is 1, or 3 if the file cannot be written.
             LogService.Error($"[CLI] {op} failed: {ex.Message}");
-            return Write(out_!, Fail(result, "internal", ex.Message));
+            return Write(outPath!, Fail(result, "internal", ex.Message));
         }
     }
 
@@ -190,8 +190,8 @@ public static class CliService
         if (d.IsEncrypted || d.IsEncrypting)
             return Fail(r, "already_encrypted", $"Drive {drive} is already encrypted.");
 
-        var (ok, info) = await bl.EncryptDriveAsync(drive);
-        if (!ok) return Fail(r, "encrypt_failed", info);
+        var (ok, error) = await bl.EncryptDriveAsync(drive);
+        if (!ok) return Fail(r, "encrypt_failed", error);
         // The drive is read again to learn whether encryption now waits for a restart. If the
         // drive cannot be found again, the answer falls back to whether it is the system drive.
         var again = await FindDrive(drive);

@@ -27,7 +27,7 @@ public static class ExportService
     {
         // Null becomes an empty string. Labels, intro and steps contain their own markup and are
         // inserted without this encoding.
-        static string E(string? @if) => WebUtility.HtmlEncode(@if ?? "");
+        static string E(string? text) => WebUtility.HtmlEncode(text ?? "");
 
         var en = string.Equals(language, "EN", StringComparison.OrdinalIgnoreCase);
         var letter = (driveLetter ?? "").TrimEnd('\\');

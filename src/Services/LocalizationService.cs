@@ -3719,11 +3719,11 @@ public class LocalizationService
     if (this._currentLanguage == "EN")
     {
       // English is tried first; only a miss here leads to the Polish table.
-      if (!BitCheck.Services.LocalizationService.EnStrings.TryGetValue(key, out var value))
+      if (!EnStrings.TryGetValue(key, out var value))
       {
         // The second TryGetValue reuses and overwrites the same out variable. The key name is
         // returned only when the key is absent from both tables.
-        if (!BitCheck.Services.LocalizationService.PlStrings.TryGetValue(key, out value))
+        if (!PlStrings.TryGetValue(key, out value))
           return key;
         // Returns Polish text while in English mode, so one screen can mix both languages when the
         // English table lacks a key.
@@ -3734,7 +3734,7 @@ public class LocalizationService
     }
     // Polish mode never consults the English table. A key present only in the English table comes
     // back as its own name in Polish mode.
-    if (!BitCheck.Services.LocalizationService.PlStrings.TryGetValue(key, out var str))
+    if (!PlStrings.TryGetValue(key, out var str))
       return key;
     return str;
   }

@@ -213,7 +213,7 @@ public class UpdateService : IUpdateService
         try
         {
             var machineHash = GetMachineHash();
-            var json = System.Text.Json.JsonSerializer.Serialize(new
+            var json = JsonSerializer.Serialize(new
             {
                 machine_hash = machineHash,
                 notif_id = notifId,
