@@ -49,16 +49,16 @@ namespace BitCheck
 
             try
             {
-                string iconPath = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Assets", "bitcheck_v7_final.ico");
-                if (System.IO.File.Exists(iconPath))
+                string iconPath = Path.Combine(AppContext.BaseDirectory, "Assets", "bitcheck_v7_final.ico");
+                if (File.Exists(iconPath))
                 {
                     appWindow.SetIcon(iconPath);
                 }
             }
             catch { }
 
-            Microsoft.UI.Windowing.DisplayArea displayArea =
-                Microsoft.UI.Windowing.DisplayArea.GetFromWindowId(windowId, Microsoft.UI.Windowing.DisplayAreaFallback.Primary);
+            DisplayArea displayArea =
+                DisplayArea.GetFromWindowId(windowId, DisplayAreaFallback.Primary);
             if (displayArea != null)
             {
                 // Centering uses the size set by the resize above, so it must come after it.
@@ -90,7 +90,7 @@ namespace BitCheck
         {
             try
             {
-                var settingsService = new BitCheck.Services.SettingsService();
+                var settingsService = new SettingsService();
                 var settings = settingsService.GetSettings();
                 if (!string.IsNullOrEmpty(settings.BackupEmail))
                     TxtEmail.Text = settings.BackupEmail;
@@ -102,10 +102,10 @@ namespace BitCheck
         {
             try
             {
-                string logPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "BitCheck", "app_log.txt");
-                if (System.IO.File.Exists(logPath))
+                string logPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "BitCheck", "app_log.txt");
+                if (File.Exists(logPath))
                 {
-                    string[] allLines = System.IO.File.ReadAllLines(logPath);
+                    string[] allLines = File.ReadAllLines(logPath);
                     // Keeps at most the last 50 lines. With 120 lines it skips 70, and with fewer
                     // than 50 it skips none.
                     string[] lastLines = allLines.Skip(Math.Max(0, allLines.Length - 50)).ToArray();

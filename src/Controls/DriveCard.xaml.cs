@@ -19,8 +19,8 @@ namespace BitCheck.Controls
         private bool _isUltra;
         private LocalizationService? _loc;
 
-        private static Windows.UI.Color Argb(int a, int r, int g, int b)
-            => Windows.UI.Color.FromArgb((byte)a, (byte)r, (byte)g, (byte)b);
+        private static Color Argb(int a, int r, int g, int b)
+            => Color.FromArgb((byte)a, (byte)r, (byte)g, (byte)b);
 
         private static SolidColorBrush Brush(int r, int g, int b)
             => new(Argb(255, r, g, b));
@@ -196,12 +196,12 @@ namespace BitCheck.Controls
             {
                 ApplyTone(Tone.Success, "\uE73E", S("Card_StatusProtected"));
                 // Free users get the file-backup wording, Pro or Ultra users the cloud wording.
-                string pro = IsFree ? S("Card_MsgProtectedFile") : S("Card_MsgProtectedCloud");
+                string message = IsFree ? S("Card_MsgProtectedFile") : S("Card_MsgProtectedCloud");
                 if (!string.IsNullOrWhiteSpace(LastBackupDate) && LastBackupDate != "---")
                 {
-                    pro += " " + string.Format(S("Card_LastBackup"), LastBackupDate);
+                    message += " " + string.Format(S("Card_LastBackup"), LastBackupDate);
                 }
-                TxtMessage.Text = pro;
+                TxtMessage.Text = message;
                 SetPrimary(visible: hasKey, "\uE72E", S("Card_ActionProtect"), accent: false);
             }
             else if (IsEncrypted)
@@ -381,7 +381,7 @@ namespace BitCheck.Controls
 
         // One option tile: a circular glyph badge, name + optional badges in
         // bold, desc underneath.
-        private Button ProtectCard(string glyph, string title, string desc, bool pro, Action onPick)
+        private Button ProtectCard(string glyph, string title, string desc, bool recommended, Action onPick)
         {
             var grid = new Grid { ColumnSpacing = 14 };
             grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
@@ -390,11 +390,11 @@ namespace BitCheck.Controls
             var circle = new Border
             {
                 Width = 40, Height = 40, CornerRadius = new CornerRadius(20),
-                Background = pro ? Brush(79, 70, 229) : Brush(238, 242, 255),
+                Background = recommended ? Brush(79, 70, 229) : Brush(238, 242, 255),
                 Child = new FontIcon
                 {
                     Glyph = glyph, FontSize = 17,
-                    Foreground = pro ? Brush(255, 255, 255) : Brush(79, 70, 229),
+                    Foreground = recommended ? Brush(255, 255, 255) : Brush(79, 70, 229),
                 },
             };
             grid.Children.Add(circle);
@@ -402,7 +402,7 @@ namespace BitCheck.Controls
             var text = new StackPanel { Spacing = 2, VerticalAlignment = VerticalAlignment.Center };
             var head = new StackPanel { Orientation = Orientation.Horizontal, Spacing = 6 };
             head.Children.Add(new TextBlock { Text = title, FontSize = 14.5, FontWeight = FontWeights.SemiBold, Foreground = Brush(15, 23, 42) });
-            if (pro)
+            if (recommended)
             {
                 // Only recommended tiles carry badges. The extra PRO badge appears for free users
                 // only, matching the upgrade routing in PickCloud and PickEmailAsync.
@@ -421,9 +421,9 @@ namespace BitCheck.Controls
                 HorizontalContentAlignment = HorizontalAlignment.Left,
                 Padding = new Thickness(14, 12, 14, 12),
                 CornerRadius = new CornerRadius(10),
-                Background = pro ? Brush(245, 243, 255) : Brush(255, 255, 255),
-                BorderBrush = pro ? Brush(129, 140, 248) : Brush(226, 232, 240),
-                BorderThickness = new Thickness(pro ? 2 : 1),
+                Background = recommended ? Brush(245, 243, 255) : Brush(255, 255, 255),
+                BorderBrush = recommended ? Brush(129, 140, 248) : Brush(226, 232, 240),
+                BorderThickness = new Thickness(recommended ? 2 : 1),
             };
             // A tile only records its choice and closes the dialog. The choice runs after
             // ShowAsync returns, so any follow-up dialog (email) opens once this one is gone.
@@ -513,7 +513,7 @@ namespace BitCheck.Controls
                 Child = new TextBlock
                 {
                     Text = RecoveryKey,
-                    FontFamily = new Microsoft.UI.Xaml.Media.FontFamily("Consolas"),
+                    FontFamily = new FontFamily("Consolas"),
                     FontSize = 15, TextWrapping = TextWrapping.Wrap,
                     IsTextSelectionEnabled = true,
                 },
