@@ -219,7 +219,7 @@ namespace BitCheck
             SetHeroSecondary(null);
             HeroSummary.Visibility = Visibility.Collapsed;
             HeroExplainLink.Visibility = Visibility.Collapsed;
-            ((UIElement)HeroActionRow).Visibility = Visibility.Visible;
+            HeroActionRow.Visibility = Visibility.Visible;
             ShowHeroChips(null);
             ShowQuickSave(null);
         }

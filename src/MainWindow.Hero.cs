@@ -56,14 +56,14 @@ public sealed partial class MainWindow
         // changes which condition wins.
         int encrypted = cards.Count(c => c.IsEncrypted || c.IsEncrypting);
         var critical = cards.Where(c => c.IsCritical).ToList();
-        // 「待重启」= 仍在初始化、但无需备份
+        // "Pending restart" = still initializing, but no backup needed
         var restart = cards.Where(c => c.IsInitializing && !c.NeedsBackup).ToList();
         // A drive that still needs a backup is reported here rather than as pending restart,
         // because the restart list below excludes NeedsBackup, so no drive appears under both.
         var needsBackup = cards.Where(c => c.NeedsBackup).ToList();
         var unknown = cards.Where(c => c.IsUnknown).ToList();
 
-        // 状态未知优先于一切
+        // Unknown status takes precedence over everything
         if (unknown.Count > 0)
         {
             _heroFocus = null;
@@ -78,7 +78,7 @@ public sealed partial class MainWindow
         }
         else if (critical.Count > 0)
         {
-            // ---- 风险:有加密盘但没有可用的恢复密钥 ----
+            // ---- Risk: an encrypted drive without a usable recovery key ----
             _heroFocus = critical[0];
             SetHeroTone("\uE814", Brush(254, 226, 226), Brush(220, 38, 38), Brush(255, 255, 255), Brush(252, 165, 165));
             SetHeroKicker(L("Hero2_KickerUrgent"), Brush(220, 38, 38));
@@ -104,7 +104,7 @@ public sealed partial class MainWindow
             ShowHeroChips(needsBackup.Count == 1 ? _heroFocus : null);
             ShowQuickSave(null);
         }
-        // ---- 待重启 ----
+        // ---- Pending restart ----
         else if (restart.Count > 0)
         {
             _heroFocus = restart[0];
@@ -133,7 +133,7 @@ public sealed partial class MainWindow
             ShowHeroChips(null);
             ShowQuickSave(null);
         }
-        // ---- 进行中:有盘正在加密或解密 ----
+        // ---- In progress: a drive is encrypting or decrypting ----
         else if (cards.Any(c => c.IsEncrypting || c.IsDecrypting))
         {
             SetHeroTone("\uE72C", Brush(219, 234, 254), Brush(29, 78, 216), Brush(255, 255, 255), Brush(191, 219, 254));
@@ -144,7 +144,7 @@ public sealed partial class MainWindow
             ShowHeroChips(null);
             ShowQuickSave(null);
         }
-        // ---- 安全 ----
+        // ---- Safe ----
         else
         {
             SetHeroTone("\uE73E", Brush(220, 252, 231), Brush(21, 128, 61), Brush(255, 255, 255), Brush(187, 247, 208));
@@ -161,7 +161,7 @@ public sealed partial class MainWindow
             ShowQuickSave(null);
         }
 
-        ((UIElement)HeroActionRow).Visibility = (((UIElement)HeroPrimaryButton).Visibility == Visibility.Visible
+        HeroActionRow.Visibility = (HeroPrimaryButton.Visibility == Visibility.Visible
             || HeroExplainLink.Visibility == Visibility.Visible)
             ? Visibility.Visible : Visibility.Collapsed;
         HeroSummary.Visibility = string.IsNullOrEmpty(HeroSummary.Text)
@@ -215,7 +215,7 @@ public sealed partial class MainWindow
         else await ShowExplainKeyDialog();
     }
 
-    // 二级行短句,空则隐藏
+    // Short second-line phrase; hidden when empty
     private void SetHeroKicker(string text, SolidColorBrush fg)
     {
         HeroKicker.Visibility = string.IsNullOrEmpty(text) ? Visibility.Collapsed : Visibility.Visible;
@@ -225,7 +225,7 @@ public sealed partial class MainWindow
         if (fg != null) HeroKicker.Foreground = fg;
     }
 
-    // 三级行次要动作:空则整行不占版面
+    // Third-line secondary action: when empty, the whole row takes no space
     private void SetHeroSecondary(string text)
     {
         HeroSecondaryButton.Visibility = string.IsNullOrEmpty(text) ? Visibility.Collapsed : Visibility.Visible;
@@ -235,7 +235,7 @@ public sealed partial class MainWindow
     private void HeroSecondaryButton_Click(object sender, RoutedEventArgs e)
         => SetHeroSecondary(null);
 
-    // 英雄区状态卡:保护层 / 保护状态 / 密钥
+    // Hero status chips: protection layer / protection status / key
     private void ShowHeroChips(DriveCard card)
     {
         // Cleared first so repeated updates do not stack chips, and so no old chips remain when
@@ -250,7 +250,7 @@ public sealed partial class MainWindow
 
         bool encrypted = card.IsEncrypted || card.IsEncrypting;
 
-        // 0 · 保护层。初始化中 → 琥珀「等待中」
+        // 0 · Protection layer. Initializing → amber "waiting"
         if (card.IsInitializing)
         {
             // Initializing takes precedence, so a drive that is both initializing and encrypting
@@ -266,12 +266,12 @@ public sealed partial class MainWindow
             AddChip(0, text, encrypted ? ChipTone.Ok : ChipTone.Warn);
         }
 
-        // 1 · 保护状态
+        // 1 · Protection status
         bool on = string.Equals(card.ProtectionStatus, "On", StringComparison.OrdinalIgnoreCase);
         // Any status other than "On", in any letter case, counts as off, including null.
         AddChip(1, on ? L("Chip_ProtOn") : L("Chip_ProtOff"), on ? ChipTone.Ok : ChipTone.Warn);
 
-        // 2 · 密钥
+        // 2 · Key
         ChipTone keyTone;
         // A missing key is always marked bad, whatever HasBackup says.
         if (string.IsNullOrEmpty(card.RecoveryKey))
@@ -318,7 +318,7 @@ public sealed partial class MainWindow
         HeroChips.Children.Add(pill);
     }
 
-    // 快捷保存面板:只有拿得到恢复密钥时才显示
+    // Quick-save panel: shown only when the recovery key is available
     private void ShowQuickSave(DriveCard card)
     {
         // Cleared even when hiding, so tiles from an earlier card never linger.
@@ -355,7 +355,7 @@ public sealed partial class MainWindow
     private void AddSaveTile(int row, int col, string title, string desc, bool highlighted,
         bool recommended, bool proTag, Action onPick)
     {
-        // 「推荐」实心底白字 / 「PRO」浅底深字
+        // "Recommended": white text on a solid background / "PRO": dark text on a light background
         Border Tag(string text, bool solid) => new()
         {
             Background = solid ? Brush(79, 70, 229) : Brush(224, 231, 255),

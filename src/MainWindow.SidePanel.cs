@@ -56,11 +56,11 @@ namespace BitCheck
                 AddCopyRow(L("Copies_Cloud"), 0, backupDrives.Count, false, null, proLocked: true);
                 AddCopyRow(L("Copies_Email"), 0, backupDrives.Count, false, null, proLocked: true);
 
-                int ftotal = _driveCards.Count;
-                int fDone = _driveCards.Count(c => c.IsEncrypted || c.IsEncrypting);
+                int driveCount = _driveCards.Count;
+                int encryptedCount = _driveCards.Count(c => c.IsEncrypted || c.IsEncrypting);
                 BackgroundTitle.Text = L("Bg_TitleFree");
-                TxtMonitoring.Text = string.Format(L("Bg_EncryptedCount"), fDone, ftotal);
-                DotMonitoring.Fill = (ftotal > 0 && fDone == ftotal) ? Brush(22, 163, 74) : Brush(217, 119, 6);
+                TxtMonitoring.Text = string.Format(L("Bg_EncryptedCount"), encryptedCount, driveCount);
+                DotMonitoring.Fill = (driveCount > 0 && encryptedCount == driveCount) ? Brush(22, 163, 74) : Brush(217, 119, 6);
                 TxtStartup.Text = L("Bg_CheckOnOpen");
                 DotStartup.Fill = Brush(148, 163, 184);
                 SetTpmRow();
@@ -109,7 +109,7 @@ namespace BitCheck
             TxtLicenseValid.Text = string.Format(L("Bg_License"), lic);
         }
 
-        // The single drive the Option G surface reports on (System drive preferred, else the
+        // The single drive the hero panel reports on (System drive preferred, else the
         // first backed-up drive, else whatever drive exists).
         private DriveCard FocusDrive =>
             _heroFocus
@@ -118,7 +118,7 @@ namespace BitCheck
             ?? _driveCards.FirstOrDefault();
 
         /// <summary>
-        /// Option G: the hero panel carries the focus drive's recovery details plus a tools
+        /// The hero panel carries the focus drive's recovery details plus a tools
         /// card. They stay hidden whenever there are more than two drives, where they'd just
         /// add height.
         /// </summary>
@@ -162,13 +162,13 @@ namespace BitCheck
             };
             var stack = new StackPanel { Spacing = 2, VerticalAlignment = VerticalAlignment.Center };
             stack.Children.Add(new TextBlock { Text = label, FontSize = 12, Foreground = Brush(100, 116, 139) });
-            var v = new TextBlock
+            var valueText = new TextBlock
             {
                 Text = value, FontSize = 14, FontWeight = FontWeights.SemiBold,
                 Foreground = Brush(15, 23, 42), TextTrimming = TextTrimming.CharacterEllipsis,
             };
-            if (mono) v.FontFamily = new FontFamily("Consolas");
-            stack.Children.Add(v);
+            if (mono) valueText.FontFamily = new FontFamily("Consolas");
+            stack.Children.Add(valueText);
             tile.Child = stack;
             Grid.SetRow(tile, row);
             Grid.SetColumn(tile, col);
@@ -242,10 +242,10 @@ namespace BitCheck
                     BorderBrush = Brush(226, 232, 240), BorderThickness = new Thickness(2)
                 };
                 row.Children.Add(lockRing);
-                var label2 = new TextBlock { Text = label, FontSize = 13.5, Foreground = Brush(100, 116, 139),
-                                             VerticalAlignment = VerticalAlignment.Center };
-                Grid.SetColumn(label2, 1);
-                row.Children.Add(label2);
+                var labelText = new TextBlock { Text = label, FontSize = 13.5, Foreground = Brush(100, 116, 139),
+                                                VerticalAlignment = VerticalAlignment.Center };
+                Grid.SetColumn(labelText, 1);
+                row.Children.Add(labelText);
                 var unlock = new HyperlinkButton
                 {
                     Padding = new Thickness(0),
@@ -320,7 +320,7 @@ namespace BitCheck
             CopiesList.Children.Add(grid);
         }
 
-        // ---------- Option G actions ----------
+        // ---------- Hero actions ----------
 
         /// <summary>The hero's single action: explain, refresh, or bring the focus drive
         /// under protection — each branch enabled only when it can actually help.</summary>

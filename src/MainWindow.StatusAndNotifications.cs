@@ -114,16 +114,16 @@ namespace BitCheck
                 // by hand is left alone even on first run.
                 if (File.Exists(desktopShortcut)) return; // Already exists
 
-                // Check setting so it doesn't reappear if user deleted it
-                string configPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "BitCheck", "shortcut_created.tag");
+                // Check the tag file so it doesn't reappear if user deleted it
+                string tagFilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "BitCheck", "shortcut_created.tag");
                 // The tag file exists only after a successful save. Once the user deletes the
                 // shortcut, it is not recreated.
-                if (File.Exists(configPath)) return;
+                if (File.Exists(tagFilePath)) return;
 
                 string? appId = null;
                 try
                 {
-                    var pkg = Windows.ApplicationModel.Package.Current;
+                    var pkg = Package.Current;
                     // FamilyName + "!App" is the documented AUMID and is stable across upgrades.
                     if (pkg != null) appId = pkg.Id.FamilyName + "!App";
                 }
@@ -155,10 +155,10 @@ namespace BitCheck
                 ((System.Runtime.InteropServices.ComTypes.IPersistFile)link).Save(desktopShortcut, false);
 
                 // Record creation so we don't re-create after user deletes it
-                Directory.CreateDirectory(Path.GetDirectoryName(configPath)!);
+                Directory.CreateDirectory(Path.GetDirectoryName(tagFilePath)!);
                 // This runs only after Save succeeds. If Save throws, no tag is written and the
                 // next launch tries again.
-                File.WriteAllText(configPath, DateTime.Now.ToString("o"));
+                File.WriteAllText(tagFilePath, DateTime.Now.ToString("o"));
                 LogService.Info("Desktop shortcut created: " + desktopShortcut);
             }
             catch (Exception ex)
@@ -416,7 +416,7 @@ namespace BitCheck
         /// </summary>
         private void NotifyDriveStates(IEnumerable<string>? newLetters)
         {
-            var s = _settingsService.GetSettings();
+            var settings = _settingsService.GetSettings();
             foreach (var d in _driveCards)
             {
                 var letter = d.DriveLetter;
@@ -443,15 +443,15 @@ namespace BitCheck
                 else if (d.NeedsBackup)
                 {
                     // 24h cooldown per drive.
-                    s.LastActionNotify ??= new Dictionary<string, DateTime>();
-                    if (s.LastActionNotify.TryGetValue(letter, out var last) &&
+                    settings.LastActionNotify ??= new Dictionary<string, DateTime>();
+                    if (settings.LastActionNotify.TryGetValue(letter, out var last) &&
                         (DateTime.Now - last).TotalHours < 24.0)
                         continue; // cooldown — the card keeps glowing regardless
                     // The timestamp is saved before Notify runs. The 24h cooldown therefore starts
                     // even when Notify stays silent because notifications are paused, Action is
                     // switched off, or the window is in the foreground.
-                    s.LastActionNotify[letter] = DateTime.Now;
-                    _settingsService.SaveSettings(s);
+                    settings.LastActionNotify[letter] = DateTime.Now;
+                    _settingsService.SaveSettings(settings);
                     Notify(NotifyKind.Action, "action-" + letter,
                         string.Format(L("Hero2_NeedsBackupTitle1"), letter), L("Notify_ActionBody"),
                         drive: letter, (L("Card_ActionProtect"), "protect"), (L("Hero2_Later"), "later"));

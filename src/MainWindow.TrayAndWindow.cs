@@ -138,7 +138,7 @@ namespace BitCheck
                     {
                         try
                         {
-                            var mod = System.Diagnostics.Process.GetCurrentProcess()?.MainModule;
+                            var mod = Process.GetCurrentProcess()?.MainModule;
                             if (mod != null && !string.IsNullOrEmpty(mod.FileName))
                                 data.hIcon = NativeInterop.ExtractIcon(IntPtr.Zero, mod.FileName, 0);
                         }
@@ -173,7 +173,7 @@ namespace BitCheck
                     UpdateTrayState(force: true);
                 }
             }
-            catch (System.Exception)
+            catch (Exception)
             {
             }
         }
@@ -258,9 +258,9 @@ namespace BitCheck
             if (critical != null)
                 return ("alert", string.Format(L("Tray_TipAlert"), critical.DriveLetter));
 
-            var threat = _driveCards.FirstOrDefault(c => c.NeedsBackup);
-            if (threat != null)
-                return ("warn", string.Format(L("Tray_TipWarn"), threat.DriveLetter));
+            var needsBackupDrive = _driveCards.FirstOrDefault(c => c.NeedsBackup);
+            if (needsBackupDrive != null)
+                return ("warn", string.Format(L("Tray_TipWarn"), needsBackupDrive.DriveLetter));
 
             if (_driveCards.Any(c => c.IsInitializing || c.IsEncrypting || c.IsDecrypting))
                 return ("busy", L("Tray_TipBusy"));
@@ -339,15 +339,15 @@ namespace BitCheck
             string statusText = GetTrayState().tip;
 
             // If a drive needs attention, surface it as a one-click action.
-            var critical = _driveCards.FirstOrDefault(c => c.IsCritical || c.NeedsBackup);
+            var attentionDrive = _driveCards.FirstOrDefault(c => c.IsCritical || c.NeedsBackup);
 
             IntPtr hMenu = NativeInterop.CreatePopupMenu();
             // The status line is disabled; it only shows text and is never returned as a command.
             NativeInterop.AppendMenu(hMenu, NativeInterop.MF_STRING | NativeInterop.MF_GRAYED, TrayCmdStatus, statusText);
             NativeInterop.AppendMenu(hMenu, NativeInterop.MF_SEPARATOR, 0, null);
 
-            if (critical != null)
-                NativeInterop.AppendMenu(hMenu, NativeInterop.MF_STRING, TrayCmdProtect, string.Format(L("Tray_ProtectDrive"), critical.DriveLetter));
+            if (attentionDrive != null)
+                NativeInterop.AppendMenu(hMenu, NativeInterop.MF_STRING, TrayCmdProtect, string.Format(L("Tray_ProtectDrive"), attentionDrive.DriveLetter));
 
             NativeInterop.AppendMenu(hMenu, NativeInterop.MF_STRING, TrayCmdOpen, L("Tray_Open"));
             NativeInterop.AppendMenu(hMenu, NativeInterop.MF_STRING, TrayCmdCheckNow, L("Tray_CheckNow"));
@@ -431,9 +431,9 @@ namespace BitCheck
                 // dialog. The first restore with a pending update always shows it.
                 if (_updateDialogShown)
                 {
-                    var s = _settingsService.GetSettings();
-                    if (s.LastUpdatePromptDate.HasValue &&
-                        (DateTime.Now - s.LastUpdatePromptDate.Value).TotalHours < 24)
+                    var settings = _settingsService.GetSettings();
+                    if (settings.LastUpdatePromptDate.HasValue &&
+                        (DateTime.Now - settings.LastUpdatePromptDate.Value).TotalHours < 24)
                     {
                         showUpdate = false;
                     }
@@ -610,7 +610,7 @@ namespace BitCheck
             }
             // Low priority lets the pending layout pass run first, so the scroll viewer reports
             // real extent and viewport heights.
-            DispatcherQueue.TryEnqueue(Microsoft.UI.Dispatching.DispatcherQueuePriority.Low, FitWindowToContent);
+            DispatcherQueue.TryEnqueue(DispatcherQueuePriority.Low, FitWindowToContent);
         }
 
         /// <summary>
@@ -636,8 +636,8 @@ namespace BitCheck
 
                 var hWnd = WindowNative.GetWindowHandle(this);
                 var windowId = Microsoft.UI.Win32Interop.GetWindowIdFromWindow(hWnd);
-                var display = Microsoft.UI.Windowing.DisplayArea.GetFromWindowId(
-                    windowId, Microsoft.UI.Windowing.DisplayAreaFallback.Primary);
+                var display = DisplayArea.GetFromWindowId(
+                    windowId, DisplayAreaFallback.Primary);
                 if (display == null)
                     return;
 
@@ -663,7 +663,7 @@ namespace BitCheck
                 LogService.Info($"[UI] {_driveCards.Count} drives - list needed {overflow:0} px more, window height {target}px.");
 
                 // Release after the resize event has settled.
-                DispatcherQueue.TryEnqueue(Microsoft.UI.Dispatching.DispatcherQueuePriority.Low,
+                DispatcherQueue.TryEnqueue(DispatcherQueuePriority.Low,
                     () => _fitPending = false);
             }
             catch (Exception ex)
@@ -678,16 +678,16 @@ namespace BitCheck
         {
             try
             {
-                var hWnd = WinRT.Interop.WindowNative.GetWindowHandle(this);
+                var hWnd = WindowNative.GetWindowHandle(this);
                 var windowId = Microsoft.UI.Win32Interop.GetWindowIdFromWindow(hWnd);
-                var appWindow = Microsoft.UI.Windowing.AppWindow.GetFromWindowId(windowId);
+                var appWindow = AppWindow.GetFromWindowId(windowId);
                 if (appWindow != null)
                 {
                     // Natural size, in DIPs.
                     const double baseWidth = 1060;
                     const double baseHeight = 720;
 
-                    var display = Microsoft.UI.Windowing.DisplayArea.GetFromWindowId(windowId, Microsoft.UI.Windowing.DisplayAreaFallback.Primary);
+                    var display = DisplayArea.GetFromWindowId(windowId, DisplayAreaFallback.Primary);
                     if (display != null)
                     {
                         // AppWindow sizes are PHYSICAL pixels, so scale by DPI,
@@ -707,7 +707,7 @@ namespace BitCheck
                             // SetIcon needs an ICO file.
                         try
                         {
-                            var icoPath = System.IO.Path.Combine(AppContext.BaseDirectory, "Assets", "bitcheck_v7_final.ico");
+                            var icoPath = Path.Combine(AppContext.BaseDirectory, "Assets", "bitcheck_v7_final.ico");
                             // There is no existence check here; a missing file throws and is
                             // swallowed.
                             appWindow.SetIcon(icoPath);
@@ -729,7 +729,7 @@ namespace BitCheck
                     }
                 }
             }
-            catch (System.Exception)
+            catch (Exception)
             {
             }
         }

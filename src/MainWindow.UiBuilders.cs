@@ -26,7 +26,7 @@ namespace BitCheck
     {
         private static readonly HttpClient _sharedHttpClient = new HttpClient { Timeout = TimeSpan.FromMinutes(10) };
         /// <summary>Add a table cell with an optional bottom rule.</summary>
-        internal static void AddTableRow(Microsoft.UI.Xaml.Controls.Grid table, UIElement el, int row, int col, SolidColorBrush? bg = null, bool rule = true)
+        internal static void AddTableRow(Grid table, UIElement el, int row, int col, SolidColorBrush? bg = null, bool rule = true)
         {
             // The Border is the grid child, so its background and bottom rule cover the whole
             // cell; rule false gives zero thickness, for example on a last row.
@@ -35,12 +35,12 @@ namespace BitCheck
                 Child = el,
                 Background = bg,
                 BorderBrush = Brush(0xF1, 0xF5, 0xF9),
-                BorderThickness = new Microsoft.UI.Xaml.Thickness(0, 0, 0, rule ? 1 : 0),
+                BorderThickness = new Thickness(0, 0, 0, rule ? 1 : 0),
             };
             // Row and column are set on the Border rather than on el, because the Border is the
             // direct child of the grid, and the table must already define that row and column.
-            Microsoft.UI.Xaml.Controls.Grid.SetRow(border, row);
-            Microsoft.UI.Xaml.Controls.Grid.SetColumn(border, col);
+            Grid.SetRow(border, row);
+            Grid.SetColumn(border, col);
             table.Children.Add(border);
         }
 
@@ -51,7 +51,7 @@ namespace BitCheck
             FontWeight = Microsoft.UI.Text.FontWeights.Bold,
             CharacterSpacing = 60, Foreground = fg,
             HorizontalAlignment = align,
-            Margin = new Microsoft.UI.Xaml.Thickness(14, 9, 14, 9),
+            Margin = new Thickness(14, 9, 14, 9),
         };
 
         /// <summary>
@@ -65,7 +65,7 @@ namespace BitCheck
             FontWeight = yes ? Microsoft.UI.Text.FontWeights.Bold : Microsoft.UI.Text.FontWeights.Normal,
             Foreground = yes ? fg : Brush(0x94, 0xA3, 0xB8),
             HorizontalAlignment = HorizontalAlignment.Center,
-            Margin = new Microsoft.UI.Xaml.Thickness(0, 9, 0, 9),
+            Margin = new Thickness(0, 9, 0, 9),
         };
 
         internal static UIElement Val(string v, bool bold) => new TextBlock
@@ -74,7 +74,7 @@ namespace BitCheck
             FontWeight = bold ? Microsoft.UI.Text.FontWeights.SemiBold : Microsoft.UI.Text.FontWeights.Normal,
             Foreground = Brush(0x0F, 0x17, 0x2A),
             HorizontalAlignment = HorizontalAlignment.Center,
-            Margin = new Microsoft.UI.Xaml.Thickness(0, 9, 0, 9),
+            Margin = new Thickness(0, 9, 0, 9),
         };
 
         private static bool IsValidEmail(string s) =>
@@ -98,7 +98,7 @@ namespace BitCheck
                     Text = title, FontSize = 11.5,
                     FontWeight = Microsoft.UI.Text.FontWeights.Bold,
                     CharacterSpacing = 80, Foreground = Brush(0x64, 0x74, 0x8B),
-                    Margin = new Microsoft.UI.Xaml.Thickness(0, 12, 0, 2),
+                    Margin = new Thickness(0, 12, 0, 2),
                 });
             }
 
@@ -109,16 +109,16 @@ namespace BitCheck
                 bool locked = proOnly & isFree;
                 // A locked row is drawn at 0.6 opacity, and a bottom rule separates it from the
                 // next row.
-                var row = new Microsoft.UI.Xaml.Controls.Grid
+                var row = new Grid
                 {
-                    Padding = new Microsoft.UI.Xaml.Thickness(0, 7, 0, 7),
-                    BorderBrush = Brush(0xF1, 0xF5, 0xF9), BorderThickness = new Microsoft.UI.Xaml.Thickness(0, 0, 0, 1),
+                    Padding = new Thickness(0, 7, 0, 7),
+                    BorderBrush = Brush(0xF1, 0xF5, 0xF9), BorderThickness = new Thickness(0, 0, 0, 1),
                     Opacity = locked ? 0.6 : 1,
                 };
                 // The star column takes the remaining width for the text, so the Auto column keeps
                 // the switch against the right edge.
-                row.ColumnDefinitions.Add(new Microsoft.UI.Xaml.Controls.ColumnDefinition { Width = new Microsoft.UI.Xaml.GridLength(1, Microsoft.UI.Xaml.GridUnitType.Star) });
-                row.ColumnDefinitions.Add(new Microsoft.UI.Xaml.Controls.ColumnDefinition { Width = Microsoft.UI.Xaml.GridLength.Auto });
+                row.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                row.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
 
                 var textStack = new StackPanel { Spacing = 1, VerticalAlignment = VerticalAlignment.Center };
                 var titleLine = new StackPanel { Orientation = Orientation.Horizontal, Spacing = 6 };
@@ -130,8 +130,8 @@ namespace BitCheck
                     titleLine.Children.Add(new Border
                     {
                         Background = Brush(0xE0, 0xE7, 0xFF),
-                        CornerRadius = new Microsoft.UI.Xaml.CornerRadius(4),
-                        Padding = new Microsoft.UI.Xaml.Thickness(5, 1, 5, 2),
+                        CornerRadius = new CornerRadius(4),
+                        Padding = new Thickness(5, 1, 5, 2),
                         VerticalAlignment = VerticalAlignment.Center,
                         Child = new TextBlock
                         {
@@ -167,7 +167,7 @@ namespace BitCheck
                     HorizontalAlignment = HorizontalAlignment.Right,
                     VerticalAlignment = VerticalAlignment.Center,
                 };
-                Microsoft.UI.Xaml.Controls.Grid.SetColumn(toggle, 1);
+                Grid.SetColumn(toggle, 1);
                 row.Children.Add(toggle);
                 panel.Children.Add(row);
                 // The switch is returned so the caller can read its state or handle its changes.
@@ -191,7 +191,7 @@ namespace BitCheck
             /// <summary>
             /// True when the card's DriveLetter equals drive under ==.
             /// </summary>
-            internal bool MatchesDrive(BitCheck.Controls.DriveCard c) => c.DriveLetter == drive;
+            internal bool MatchesDrive(DriveCard c) => c.DriveLetter == drive;
         }
     }
 }

@@ -42,9 +42,9 @@ namespace BitCheck
                     return;
                 }
 
-                var tempDir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "BitCheck_Update");
+                var tempDir = Path.Combine(Path.GetTempPath(), "BitCheck_Update");
                 Directory.CreateDirectory(tempDir);
-                var tempFile = System.IO.Path.Combine(tempDir, $"BitCheck-{version}.exe");
+                var tempFile = Path.Combine(tempDir, $"BitCheck-{version}.exe");
 
                 ShowToast(L("Update_Downloading"), InfoBarSeverity.Informational);
 
@@ -66,12 +66,12 @@ namespace BitCheck
 
                         if (totalBytes > 0)
                         {
-                            int p = (int)(downloadedBytes * 100 / totalBytes);
+                            int percent = (int)(downloadedBytes * 100 / totalBytes);
                             // Feed the tray balloon with progress in ~25% steps (no hard animation needed).
-                            if (p >= lastBalloonPercent + 25)
+                            if (percent >= lastBalloonPercent + 25)
                             {
-                                lastBalloonPercent = p;
-                                ShowTrayBalloon(L("Update_BalloonTitle"), $"{p}% ({downloadedBytes / 1_048_576.0:F0}/{totalBytes / 1_048_576.0:F0} MB)");
+                                lastBalloonPercent = percent;
+                                ShowTrayBalloon(L("Update_BalloonTitle"), $"{percent}% ({downloadedBytes / 1_048_576.0:F0}/{totalBytes / 1_048_576.0:F0} MB)");
                             }
                         }
                     }
@@ -109,7 +109,7 @@ namespace BitCheck
 
                 // Schedule swap: batch waits for old process to exit, copies new exe, restarts.
                 var currentExePath = Environment.ProcessPath!;
-                var batPath = System.IO.Path.Combine(tempDir, "update.bat");
+                var batPath = Path.Combine(tempDir, "update.bat");
                 var batContent = $@"@echo off
 chcp 65001 >nul
 echo Aktualizacja BitCheck...
@@ -197,7 +197,7 @@ del ""%~f0"" >nul 2>&1
                 {
                     for (int i = 0; i < 2048; i++) { Marshal.WriteByte(fileBuf, i, 0); Marshal.WriteByte(titleBuf, i, 0); }
                     var initial = string.Format(L("Export_DefaultFileName"), cleanSource, Environment.MachineName);
-                    foreach (var c in System.IO.Path.GetInvalidFileNameChars()) initial = initial.Replace(c, '_');
+                    foreach (var c in Path.GetInvalidFileNameChars()) initial = initial.Replace(c, '_');
                     var bytes = Encoding.Unicode.GetBytes(initial);
                     Marshal.Copy(bytes, 0, fileBuf, Math.Min(bytes.Length, 2046));
 
@@ -292,7 +292,7 @@ del ""%~f0"" >nul 2>&1
                 // open it in the default browser, where the user prints with Ctrl+P.
                 var html = ExportService.GenerateHtml(card.DriveLetter, card.RecoveryKey, card.RecoveryKeyId!,
                     Environment.MachineName, _localizationService.CurrentLanguage, true);
-                tempFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), $"BitCheck_print_{Guid.NewGuid():N}.html");
+                tempFile = Path.Combine(Path.GetTempPath(), $"BitCheck_print_{Guid.NewGuid():N}.html");
                 await File.WriteAllTextAsync(tempFile, html, Encoding.UTF8);
                 OpenUrl(tempFile);
 

@@ -182,10 +182,10 @@ namespace BitCheck
             if (_appWindow == null || _appWindow.IsVisible)
             {
                 // Same 24 h "remind tomorrow" rule as RestoreWindow, plus once a day per version here.
-                bool remind = _updateDialogShown && s.LastUpdatePromptDate.HasValue &&
+                bool postponed = _updateDialogShown && s.LastUpdatePromptDate.HasValue &&
                     (DateTime.Now - s.LastUpdatePromptDate.Value).TotalHours < 24;
                 bool shownRecently = _updateDialogVersion == version && (DateTime.Now - _updateDialogAt).TotalHours < 24;
-                if (!remind && !shownRecently)
+                if (!postponed && !shownRecently)
                     _ = ShowUpdateAvailableDialog(version, info.DownloadUrl, info.Changelog);
             }
             else if (_notifiedThisSession.Add("update:" + version))

@@ -16,11 +16,11 @@ namespace BitCheck
     {
         private async Task ShowUpsellDialog()
         {
-            // Tabellen-Daten: (Label, Free, Pro, Ultra, Ausnahmetext) — Ausnahmetext ersetzt alle drei Spalten.
-            Microsoft.UI.Xaml.Media.SolidColorBrush proAccent = Brush(79, 70, 229);      // indigo-600
-            Microsoft.UI.Xaml.Media.SolidColorBrush proFrame  = Brush(245, 243, 255);    // lavender ghost
-            Microsoft.UI.Xaml.Media.SolidColorBrush ultraText = Brush(30, 27, 75);       // indigo-950
-            Microsoft.UI.Xaml.Media.SolidColorBrush ultraFrame= Brush(238, 242, 255);    // indigo-50
+            // Table data: (Label, Free, Pro, Ultra, Except) — an Except text replaces all three columns.
+            SolidColorBrush proAccent = Brush(79, 70, 229);      // indigo-600
+            SolidColorBrush proFrame  = Brush(245, 243, 255);    // lavender ghost
+            SolidColorBrush ultraText = Brush(30, 27, 75);       // indigo-950
+            SolidColorBrush ultraFrame= Brush(238, 242, 255);    // indigo-50
 
             // The 560 width only fits because ContentDialogMaxWidth is raised to 680 below. The
             // default maximum would clip it.
@@ -28,21 +28,21 @@ namespace BitCheck
             panel.Children.Add(new TextBlock
             {
                 Text = L("UpsellC_Sub"),
-                TextWrapping = Microsoft.UI.Xaml.TextWrapping.Wrap,
+                TextWrapping = TextWrapping.Wrap,
                 FontSize = 14.5,
                 Foreground = Brush(71, 85, 105),
             });
 
-            // Vergleichs-Grid: Label | FREE | PRO | ULTRA — PRO-Spalte farbig hinterlegt (Upsell-Ziel)
-            var table = new Microsoft.UI.Xaml.Controls.Grid
+            // Comparison grid: Label | FREE | PRO | ULTRA — the PRO column has a colored background (upsell target)
+            var table = new Grid
             {
-                BorderBrush = Brush(226, 232, 240), BorderThickness = new Microsoft.UI.Xaml.Thickness(1),
-                CornerRadius = new Microsoft.UI.Xaml.CornerRadius(10),
+                BorderBrush = Brush(226, 232, 240), BorderThickness = new Thickness(1),
+                CornerRadius = new CornerRadius(10),
             };
-            table.ColumnDefinitions.Add(new Microsoft.UI.Xaml.Controls.ColumnDefinition { Width = new Microsoft.UI.Xaml.GridLength(1, Microsoft.UI.Xaml.GridUnitType.Star) });
-            table.ColumnDefinitions.Add(new Microsoft.UI.Xaml.Controls.ColumnDefinition { Width = new Microsoft.UI.Xaml.GridLength(72) });
-            table.ColumnDefinitions.Add(new Microsoft.UI.Xaml.Controls.ColumnDefinition { Width = new Microsoft.UI.Xaml.GridLength(84) });
-            table.ColumnDefinitions.Add(new Microsoft.UI.Xaml.Controls.ColumnDefinition { Width = new Microsoft.UI.Xaml.GridLength(84) });
+            table.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            table.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(72) });
+            table.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(84) });
+            table.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(84) });
 
             var rows = new[] {
                 (Label: "UpsellC_Row1", Free: true, Pro: true, Ultra: true, Except: (string)null),
@@ -57,28 +57,28 @@ namespace BitCheck
             };
             // Adds one row more than there are data rows, because row 0 is the header. With nine
             // entries that makes ten Auto rows, and data row i lands in grid row i + 1.
-            for (int r = 0; r <= rows.Length; r++) table.RowDefinitions.Add(new Microsoft.UI.Xaml.Controls.RowDefinition { Height = Microsoft.UI.Xaml.GridLength.Auto });
+            for (int r = 0; r <= rows.Length; r++) table.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
 
-            void addCell(UIElement el, int row, int col, Microsoft.UI.Xaml.Media.SolidColorBrush bg, bool divider)
+            void addCell(UIElement el, int row, int col, SolidColorBrush bg, bool divider)
             {
-                bool last = col == 3 || col == 2;
-                var border = new Microsoft.UI.Xaml.Controls.Border
+                bool noRightDivider = col == 3 || col == 2;
+                var border = new Border
                 {
-                    Background = bg ?? new Microsoft.UI.Xaml.Media.SolidColorBrush(Microsoft.UI.Colors.Transparent),
-                    BorderBrush = divider ? Brush(241, 245, 249) : new Microsoft.UI.Xaml.Media.SolidColorBrush(Microsoft.UI.Colors.Transparent),
-                    BorderThickness = new Microsoft.UI.Xaml.Thickness(0, 0, last ? 0 : 1, divider ? 1 : 0),
+                    Background = bg ?? new SolidColorBrush(Microsoft.UI.Colors.Transparent),
+                    BorderBrush = divider ? Brush(241, 245, 249) : new SolidColorBrush(Microsoft.UI.Colors.Transparent),
+                    BorderThickness = new Thickness(0, 0, noRightDivider ? 0 : 1, divider ? 1 : 0),
                     Child = el,
                 };
-                Microsoft.UI.Xaml.Controls.Grid.SetRow(border, row);
-                Microsoft.UI.Xaml.Controls.Grid.SetColumn(border, col);
+                Grid.SetRow(border, row);
+                Grid.SetColumn(border, col);
                 table.Children.Add(border);
             }
 
-            // Kopfzeile: PRO-Spalte akzentuiert (bevorzugte Option), ULTRA dezenter
-            addCell(Cell(L("UpsellC_Feature").ToUpperInvariant(), Brush(100, 116, 139), Microsoft.UI.Xaml.HorizontalAlignment.Left), 0, 0, Brush(248, 250, 252), true);
-            addCell(Cell("FREE", Brush(100, 116, 139), Microsoft.UI.Xaml.HorizontalAlignment.Center), 0, 1, Brush(248, 250, 252), true);
-            addCell(Cell("PRO", Brush(255, 255, 255), Microsoft.UI.Xaml.HorizontalAlignment.Center), 0, 2, proAccent, true);
-            addCell(Cell("ULTRA", Brush(255, 255, 255), Microsoft.UI.Xaml.HorizontalAlignment.Center), 0, 3, ultraText, true);
+            // Header row: PRO column accented (preferred option), ULTRA more subdued
+            addCell(Cell(L("UpsellC_Feature").ToUpperInvariant(), Brush(100, 116, 139), HorizontalAlignment.Left), 0, 0, Brush(248, 250, 252), true);
+            addCell(Cell("FREE", Brush(100, 116, 139), HorizontalAlignment.Center), 0, 1, Brush(248, 250, 252), true);
+            addCell(Cell("PRO", Brush(255, 255, 255), HorizontalAlignment.Center), 0, 2, proAccent, true);
+            addCell(Cell("ULTRA", Brush(255, 255, 255), HorizontalAlignment.Center), 0, 3, ultraText, true);
 
             for (int i = 0; i < rows.Length; i++)
             {
@@ -86,7 +86,7 @@ namespace BitCheck
                 // The last row drops its bottom divider so it doesn't draw a second line against
                 // the table's own border.
                 bool lastRow = (i == rows.Length - 1);
-                var lbl = new TextBlock { Text = L(rc.Label), FontSize = 13.5, Foreground = Brush(30, 41, 59), TextWrapping = Microsoft.UI.Xaml.TextWrapping.Wrap, Margin = new Microsoft.UI.Xaml.Thickness(14, 9, 8, 9) };
+                var lbl = new TextBlock { Text = L(rc.Label), FontSize = 13.5, Foreground = Brush(30, 41, 59), TextWrapping = TextWrapping.Wrap, Margin = new Thickness(14, 9, 8, 9) };
                 addCell(lbl, i + 1, 0, null, !lastRow);
                 // When Except is set, it replaces all three check cells and that row's booleans
                 // are ignored.

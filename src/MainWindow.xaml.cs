@@ -166,7 +166,7 @@ namespace BitCheck
             var dlg = new ContentDialog
             {
                 Title = title,
-                Content = new TextBlock { Text = message, TextWrapping = Microsoft.UI.Xaml.TextWrapping.Wrap, MaxWidth = 440 },
+                Content = new TextBlock { Text = message, TextWrapping = TextWrapping.Wrap, MaxWidth = 440 },
                 CloseButtonText = closeText ?? L("Ok"),
             };
             return ShowDialogAsync(dlg);
@@ -177,7 +177,7 @@ namespace BitCheck
             var dlg = new ContentDialog
             {
                 Title = title,
-                Content = new TextBlock { Text = message, TextWrapping = Microsoft.UI.Xaml.TextWrapping.Wrap, MaxWidth = 440 },
+                Content = new TextBlock { Text = message, TextWrapping = TextWrapping.Wrap, MaxWidth = 440 },
                 PrimaryButtonText = primary,
                 CloseButtonText = close ?? L("Cancel"),
                 DefaultButton = ContentDialogButton.Primary,
@@ -185,7 +185,7 @@ namespace BitCheck
             return ShowDialogAsync(dlg);
         }
 
-        private void ShowToast(string message, Microsoft.UI.Xaml.Controls.InfoBarSeverity severity = Microsoft.UI.Xaml.Controls.InfoBarSeverity.Informational)
+        private void ShowToast(string message, InfoBarSeverity severity = InfoBarSeverity.Informational)
         {
             // This may be called from any thread. Off the UI thread, the update is posted to the
             // dispatcher.
