@@ -608,7 +608,7 @@ namespace BitCheck
         {
             try
             {
-                await SquirrelUpdateService.CheckForUpdatesAsync();
+                await StoreUpdateService.CheckForUpdatesAsync();
             }
             catch (Exception ex)
             {

@@ -7,7 +7,7 @@ namespace BitCheck.Helpers;
 /// Updates of the Store build: the Store installs them, so this opens BitCheck's Store page.
 /// Throws where that can't be done (e.g. an unpackaged build), so the caller can say so.
 /// </summary>
-internal static class SquirrelUpdateService
+internal static class StoreUpdateService
 {
     public static async Task CheckForUpdatesAsync()
     {
