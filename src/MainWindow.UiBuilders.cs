@@ -2,7 +2,7 @@
  * Builds the main window's WinUI elements in code: bordered cells for a comparison table, the text
  * and icons that go in them, and settings rows whose switches are locked on the free edition. The
  * table helpers are static; Cell, Mark and Val return elements that the caller places with
- * AddTableRow. SettingsBuilder appends each row to its panel in call order, so panel, isFree and
+ * AddTableCell. SettingsBuilder appends each row to its panel in call order, so panel, isFree and
  * owner must be set before any Add call. An e-mail check tests only the shape of an address.
  */
 using Microsoft.UI.Xaml;
@@ -26,7 +26,7 @@ namespace BitCheck
     {
         private static readonly HttpClient _sharedHttpClient = new HttpClient { Timeout = TimeSpan.FromMinutes(10) };
         /// <summary>Add a table cell with an optional bottom rule.</summary>
-        internal static void AddTableRow(Grid table, UIElement el, int row, int col, SolidColorBrush? bg = null, bool rule = true)
+        internal static void AddTableCell(Grid table, UIElement el, int row, int col, SolidColorBrush? bg = null, bool rule = true)
         {
             // The Border is the grid child, so its background and bottom rule cover the whole
             // cell; rule false gives zero thickness, for example on a last row.

@@ -44,10 +44,10 @@ namespace BitCheck.Controls
             var ultraFrame = Brush(238, 242, 255);
             var ultraText = Brush(30, 27, 75);
 
-            MainWindow.AddTableRow(TableGrid, MainWindow.Cell(loc.GetString("Compare_Feature").ToUpperInvariant(), Brush(100, 116, 139), HorizontalAlignment.Left), 0, 0, headerBg, true);
-            MainWindow.AddTableRow(TableGrid, MainWindow.Cell("FREE", Brush(100, 116, 139), HorizontalAlignment.Center), 0, 1, headerBg, true);
-            MainWindow.AddTableRow(TableGrid, MainWindow.Cell("PRO", Brush(255, 255, 255), HorizontalAlignment.Center), 0, 2, Brush(79, 70, 229), true);
-            MainWindow.AddTableRow(TableGrid, MainWindow.Cell("ULTRA", Brush(255, 255, 255), HorizontalAlignment.Center), 0, 3, ultraText, true);
+            MainWindow.AddTableCell(TableGrid, MainWindow.Cell(loc.GetString("Compare_Feature").ToUpperInvariant(), Brush(100, 116, 139), HorizontalAlignment.Left), 0, 0, headerBg, true);
+            MainWindow.AddTableCell(TableGrid, MainWindow.Cell("FREE", Brush(100, 116, 139), HorizontalAlignment.Center), 0, 1, headerBg, true);
+            MainWindow.AddTableCell(TableGrid, MainWindow.Cell("PRO", Brush(255, 255, 255), HorizontalAlignment.Center), 0, 2, Brush(79, 70, 229), true);
+            MainWindow.AddTableCell(TableGrid, MainWindow.Cell("ULTRA", Brush(255, 255, 255), HorizontalAlignment.Center), 0, 3, ultraText, true);
 
             for (int i = 0; i < rows.Length; i++)
             {
@@ -62,10 +62,10 @@ namespace BitCheck.Controls
                     TextWrapping = TextWrapping.Wrap,
                     Margin = new Thickness(14, 9, 8, 9),
                 };
-                MainWindow.AddTableRow(TableGrid, label, i + 1, 0, null, rule);
-                MainWindow.AddTableRow(TableGrid, MainWindow.Mark(row.Free, Brush(22, 163, 74)), i + 1, 1, null, rule);
-                MainWindow.AddTableRow(TableGrid, MainWindow.Mark(row.Pro, Brush(67, 56, 202)), i + 1, 2, proFrame, rule);
-                MainWindow.AddTableRow(TableGrid, MainWindow.Mark(row.Ultra, ultraText), i + 1, 3, ultraFrame, rule);
+                MainWindow.AddTableCell(TableGrid, label, i + 1, 0, null, rule);
+                MainWindow.AddTableCell(TableGrid, MainWindow.Mark(row.Free, Brush(22, 163, 74)), i + 1, 1, null, rule);
+                MainWindow.AddTableCell(TableGrid, MainWindow.Mark(row.Pro, Brush(67, 56, 202)), i + 1, 2, proFrame, rule);
+                MainWindow.AddTableCell(TableGrid, MainWindow.Mark(row.Ultra, ultraText), i + 1, 3, ultraFrame, rule);
             }
         }
     }
