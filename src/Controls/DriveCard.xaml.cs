@@ -267,27 +267,22 @@ namespace BitCheck.Controls
                 case Tone.Success:
                     pillBg = Brush(220, 252, 231); pillFg = Brush(22, 101, 52);
                     circleBg = Brush(220, 252, 231); circleFg = Brush(22, 163, 74);
-                    Brush(226, 232, 240);
                     break;
                 case Tone.Warning:
                     pillBg = Brush(254, 243, 199); pillFg = Brush(146, 64, 14);
                     circleBg = Brush(254, 243, 199); circleFg = Brush(217, 119, 6);
-                    Brush(252, 211, 77);
                     break;
                 case Tone.Danger:
                     pillBg = Brush(254, 226, 226); pillFg = Brush(153, 27, 27);
                     circleBg = Brush(254, 226, 226); circleFg = Brush(220, 38, 38);
-                    Brush(252, 165, 165);
                     break;
                 case Tone.Info:
                     pillBg = Brush(219, 234, 254); pillFg = Brush(30, 64, 175);
                     circleBg = Brush(219, 234, 254); circleFg = Brush(37, 99, 235);
-                    Brush(191, 219, 254);
                     break;
                 default:
                     pillBg = Brush(241, 245, 249); pillFg = Brush(71, 85, 105);
                     circleBg = Brush(241, 245, 249); circleFg = Brush(100, 116, 139);
-                    Brush(226, 232, 240);
                     break;
             }
 
