@@ -126,7 +126,7 @@ namespace BitCheck
         {
             DriveDetailsGrid.Children.Clear();
             var focus = FocusDrive;
-            bool show = focus != null && _driveCards.Count <= 2;
+            bool show = focus != null && _driveCards.Count <= CompactDriveCount;
 
             DriveDetailsPanel.Visibility = show ? Visibility.Visible : Visibility.Collapsed;
 

@@ -141,7 +141,7 @@ namespace BitCheck
 
         private void UpsellButton_Click(object sender, RoutedEventArgs e)
         {
-            StartCheckout("bitcheck_pro"); // oeffnet direkt Pro
+            StartCheckout("bitcheck_pro"); // opens Pro directly
         }
 
         // One-click purchase: email (prefilled + saved) -> checkout
